@@ -1,0 +1,199 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Watches typed text for cheat words from testing and reacts when one is typed.
+/// </summary>
+[Serializable]
+public class keylogger : MonoBehaviour
+{
+   public System.String[] testing;
+
+   public GameObject[] tenders;
+
+   private System.String lastkey;
+
+   private KeyCode lastkeycode;
+
+   private KeyCode lastkeycode2;
+
+   [NonSerialized]
+   private static System.String keylog = string.Empty;
+
+   public keylogger()
+   {
+      lastkeycode = KeyCode.None;
+      lastkeycode2 = KeyCode.None;
+   }
+
+   public virtual void Update()
+   {
+      if (!string.IsNullOrEmpty(Input.inputString))
+      {
+         updatekeylog();
+      }
+      // A held action ends when either the keypad or the top-row key is released.
+      if (Input.GetKeyUp(lastkeycode) || Input.GetKeyUp(lastkeycode2))
+      {
+         keyreleaser();
+      }
+   }
+
+   public virtual void updatekeylog()
+   {
+      keylog = keylog + "" + Input.inputString;
+      System.String[] array = testing;
+      foreach (System.String text in array)
+      {
+         if (keylogcheck(text) > 0)
+         {
+            keylogresult(text);
+         }
+      }
+   }
+
+   /// <summary>
+   /// Returns 1 when keylog ends with txt, else 0. An earlier match is not re-fired unless typed
+   /// again.
+   /// </summary>
+   public virtual System.Int32 keylogcheck(System.String txt)
+   {
+      if (txt.Length > keylog.Length)
+      {
+         return 0;
+      }
+      for (System.Int32 i = 0; i < txt.Length; i++)
+      {
+         if (keylog[keylog.Length - txt.Length + i] != txt[i])
+         {
+            return 0;
+         }
+      }
+      return 1;
+   }
+
+   /// <summary>
+   /// Single keys also match cheat endings, for example the "f" that ends a longer word.
+   /// </summary>
+   public virtual void keylogresult(System.String txt)
+   {
+      GameObject gameObject = null;
+      anims component = GetComponent<anims>();
+      if (txt == "wortheverypenny")
+      {
+         Steamworks.SteamUserStats.SetAchievement("pay2win");
+         Steamworks.SteamUserStats.StoreStats();
+      }
+      else if (txt == "trainer" || txt == "resetsave" || txt == "password123")
+      {
+         scenarios_mainmenu component2 = GetComponent<scenarios_mainmenu>();
+         if (txt == "trainer")
+         {
+            // The prog array is assumed to hold 12 entries, so index 11 is the last.
+            component2.prog[11] = 0;
+         }
+         else if (txt == "resetsave")
+         {
+            // The reset layout is three 0s, eight 1s, then a final 2.
+            component2.prog = new Int32[12] { 0, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 2 };
+         }
+         else
+         {
+            component2.prog = new Int32[12];
+         }
+         // Saved immediately so the change survives a crash or quit.
+         PlayerPrefsX.SetIntArray("Levels", component2.prog);
+         PlayerPrefs.Save();
+         if (txt == "trainer")
+         {
+            component2.dressmc("_leper");
+         }
+         else
+         {
+            component2.regionorder();
+         }
+      }
+      else if (txt == "tender")
+      {
+         eyesfollowmouse component3 = GetComponent<eyesfollowmouse>();
+         gameObject = component3.shapeflag(tenders);
+         if ((bool)gameObject)
+         {
+            // The scene name comes from the lowercased name of the object under the mouse.
+            Application.LoadLevel("sex_" + gameObject.name.ToLower());
+         }
+      }
+      else if (txt == "f")
+      {
+         gameObject = GameObject.Find("pressf/pressf_bg");
+         gameObject.GetComponent<SpriteRenderer>().enabled = true;
+         gameObject = GameObject.Find("pressf/pressf_shadow");
+         gameObject.GetComponent<SpriteRenderer>().enabled = true;
+         gameObject = GameObject.Find("pressf/pressf_hand");
+         gameObject.GetComponent<SpriteRenderer>().enabled = true;
+         lastkey = "f";
+         // Both key codes are set to F so either check in Update matches.
+         lastkeycode = KeyCode.F;
+         lastkeycode2 = KeyCode.F;
+      }
+      else if (txt == "1")
+      {
+         gameObject = GameObject.Find("LEPER/mouth");
+         component.gotoAndPlay(gameObject, "basic talk");
+         lastkey = "1";
+         lastkeycode = KeyCode.Keypad1;
+         lastkeycode2 = KeyCode.Alpha1;
+      }
+      else if (txt == "2")
+      {
+         gameObject = GameObject.Find("LEPER/mouth");
+         component.gotoAndPlay(gameObject, "happy talk");
+         lastkey = "2";
+         lastkeycode = KeyCode.Keypad2;
+         lastkeycode2 = KeyCode.Alpha2;
+      }
+      else if (txt == "3")
+      {
+         gameObject = GameObject.Find("LEPER/mouth");
+         component.gotoAndPlay(gameObject, "mad talk");
+         lastkey = "3";
+         lastkeycode = KeyCode.Keypad3;
+         lastkeycode2 = KeyCode.Alpha3;
+      }
+   }
+
+   /// <summary>
+   /// Reverts the effect started by the last key, then disarms release detection.
+   /// </summary>
+   public virtual void keyreleaser()
+   {
+      GameObject gameObject = null;
+      anims component = GetComponent<anims>();
+      if (lastkey == "f")
+      {
+         gameObject = GameObject.Find("pressf/pressf_bg");
+         gameObject.GetComponent<SpriteRenderer>().enabled = false;
+         gameObject = GameObject.Find("pressf/pressf_shadow");
+         gameObject.GetComponent<SpriteRenderer>().enabled = false;
+         gameObject = GameObject.Find("pressf/pressf_hand");
+         gameObject.GetComponent<SpriteRenderer>().enabled = false;
+      }
+      else if (lastkey == "1")
+      {
+         gameObject = GameObject.Find("LEPER/mouth");
+         component.gotoAndPlay(gameObject, "basic");
+      }
+      else if (lastkey == "2")
+      {
+         gameObject = GameObject.Find("LEPER/mouth");
+         component.gotoAndPlay(gameObject, "happy");
+      }
+      else if (lastkey == "3")
+      {
+         gameObject = GameObject.Find("LEPER/mouth");
+         component.gotoAndPlay(gameObject, "mad");
+      }
+      lastkeycode = KeyCode.None;
+      lastkeycode2 = KeyCode.None;
+   }
+}
