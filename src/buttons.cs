@@ -54,12 +54,12 @@ public void hoversnd(GameObject go){
 }
 
 public void changecolor_pressed(GameObject colorof) {
-	// Colours come from this object's Button, not from the label's parent.
-	ColorBlock colors = GetComponent<Button>().colors;
+	// Colours come from the Button of the label's parent.
+	ColorBlock colors = colorof.transform.parent.GetComponent<Button>().colors;
 	colorof.GetComponent<Text>().color = colors.pressedColor;
 }
 public void changecolor_normal(GameObject colorof) {
-	ColorBlock colors = GetComponent<Button>().colors;
+	ColorBlock colors = colorof.transform.parent.GetComponent<Button>().colors;
 	colorof.GetComponent<Text>().color = colors.normalColor;
 }
 

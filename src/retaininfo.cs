@@ -20,7 +20,7 @@ public class retaininfo : MonoBehaviour
 
    public System.Int32 dogcount;
 
-   public Hash soundFlags;
+   public Hash snds;
 
    public System.String awardachievement;
 
@@ -28,7 +28,7 @@ public class retaininfo : MonoBehaviour
    {
       mainmenumouth = string.Empty;
       fails = new Hash();
-      soundFlags = new Hash();
+      snds = new Hash();
       // The default achievement key, used unless it is changed later.
       awardachievement = "frontlog";
    }

@@ -71,7 +71,7 @@ public class scenarios_baby : MonoBehaviour
         {
             case "0":
                 script_anims.retainer().mainmenumouth = "mad";
-                script_sfx.play(bgaud, 100, false);
+                script_sfx.play(bgaud, 100, 0);
                 registeron(1);
                 script_eyes.npc_botheyes("cashier,mc_15_1,mc_15_1");
                 anim = GameObject.Find("CASHIER/plate");
@@ -226,7 +226,7 @@ public class scenarios_baby : MonoBehaviour
         break;
         case "4_timeout":
                 script_eyes.npc_botheyes("cashier,mc_15_120,mc_15_120");
-                script_sfx.play(snd_register, 100, false);
+                script_sfx.play(snd_register, 100, 0);
                 registeron(3);
                 script_scenario_reuse.timeforce(2500, 1);
                 script_scenario_reuse.levelphase = "5";

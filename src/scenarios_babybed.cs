@@ -77,7 +77,7 @@ public class scenarios_babybed : MonoBehaviour
         switch (phase)
         {
             case "0":
-                script_sfx.play(bgaud, 100, true);
+                script_sfx.play(bgaud, 100, 1);
                 script_anims.gotoAndPlay(guy_mouth, "basic");
                 if (script_scenario_reuse.currentregion == "aus")
                 {

@@ -497,7 +497,7 @@ public class scenarios_parents : MonoBehaviour {
 				// The retainer value set here is the reverse of the "mad" value set at
 				// start_parents.
 				an.retainer().mainmenumouth= "happy";
-				sr.multiprogress(9,"funeral");
+				sr.multiprogress(9,"funeral",0,2);
 				break;
 		}
 	}

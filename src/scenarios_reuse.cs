@@ -350,7 +350,7 @@ public class scenarios_reuse : MonoBehaviour {
 		else Application.LoadLevel("mainmenu");
 	}
 	
-	public IEnumerator textbox(string txt,int end,Color setcolor,string tip) {
+	public IEnumerator textbox(string txt,int end,Color setcolor,string tip="") {
 		tipgo.SetActive(false);
 		textboxgo.SetActive(false);
 		returnboxgo.SetActive(false);
