@@ -262,13 +262,15 @@ namespace UnityEngine
 	public class Renderer : Component { public bool enabled = true; }
 	public class SpriteRenderer : Renderer { public Sprite sprite = new Sprite(); }
 
-	/// <summary>Plays a state by name; the host may register, per state, a method that the animation's event calls on the object's components.</summary>
+	/// <summary>Plays a state by name (the state already playing goes on); the host may register, per state, a method
+	/// that the animation's event calls on the object's components.</summary>
 	public class Animator : Behaviour
 	{
 		public string state;
 		public Dictionary<string, string> events = new Dictionary<string, string>();
 		public void Play(string stateName)
 		{
+			if (state == stateName) return;
 			state = stateName;
 			if (events.TryGetValue(stateName, out var method))
 				foreach (var c in gameObject.components.ToList()) Engine.Call(c, method);

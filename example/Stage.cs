@@ -1,0 +1,232 @@
+// The host's part: what Unity's scene files would hold. One stage layout serves every scene; for the
+// scene being loaded it builds the objects, the components and the inspector values.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Stage
+{
+	public static readonly string[] Characters = { "GUY", "CASHIER", "GIRL", "BUSTY", "BRO", "PREGGO", "BOSS", "MOM", "DAD", "DOG", "BABY", "LEPER", "BRO BASH", "GUY BASH" };
+	static readonly string[] Parts = { "plate", "plate breasts", "plate2", "plate2 breasts", "shadow", "shadow2", "back", "back2", "overlay",
+		"mullet shadow", "mullet back", "mullet plate", "smile eyeL", "smile eyeR", "plate face censor", "plate nipple censor", "writing" };
+	static readonly string[] Lids = { "eyelidL", "eyelidR", "eyelidL_flip", "eyelidR_flip" };
+	static readonly string[] Targets = { "antimc", "belly", "book", "boss", "bosslook", "breasts", "bro", "bropenis", "buds", "busty", "coffee", "dad",
+		"dadshirt", "dog", "dogright", "down", "girl", "li", "mc", "mcpenis", "mom", "notes", "penis", "pos1", "pos2", "right", "righteye", "sky",
+		"teets", "think", "up", "wall", "water" };
+	/// <summary>Every gaze name that a goal tests through the vision cone.</summary>
+	public static readonly string[] Circles = { "baby", "book", "boredom", "breasts", "bro", "bropenis", "dad", "dl", "dog", "down", "dr", "hair",
+		"left", "li", "mc", "mccoffee", "mcpenis", "mom", "notes", "npc", "penis", "right", "teets", "u", "ul", "up", "window" };
+	/// <summary>The views that shapeflag tests under the mouse.</summary>
+	public static readonly string[] Views = { "GUY/vision", "BABY/babyvision", "GUY/guy_eyeL", "GUY/guy_eyeR", "LEPER/leper_eyeL", "LEPER/leper_eyeR",
+		"hover_s", "hover_t", "hover_ear", "hover_o", "hover_i" };
+	static readonly string[] Origins = { "vision", "eyeL", "eyeR", "bosseye", "babyvision" };
+	public const float Ring = 8;
+	public const int CircleLayer = 8;
+
+	static readonly Dictionary<string, Type> LevelScripts = new Dictionary<string, Type> {
+		{ "cashier", typeof(scenarios_cashier) }, { "baby", typeof(scenarios_baby) }, { "baby_bed", typeof(scenarios_babybed) },
+		{ "coffee", typeof(scenarios_coffee) }, { "interview", typeof(scenarios_interview) }, { "letsplay", typeof(scenarios_letsplay) },
+		{ "park", typeof(scenarios_park) }, { "romance", typeof(scenarios_romance) }, { "transport", typeof(scenarios_transport) },
+		{ "urinal", typeof(scenarios_urinal) } };
+
+	static Type ScriptFor(string scene)
+	{
+		if (scene.StartsWith("mainmenu")) return typeof(scenarios_mainmenu);
+		if (scene.StartsWith("funeral")) return typeof(scenarios_funeral);
+		if (scene.StartsWith("parents")) return typeof(scenarios_parents);
+		if (scene.StartsWith("work")) return typeof(scenarios_work);
+		return LevelScripts.TryGetValue(scene, out var t) ? t : null;
+	}
+
+	static GameObject Make(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)
+	{
+		var go = new GameObject(name);
+		if (parent) go.transform.parent = parent.transform;
+		go.transform.localPosition = new Vector3(x, y, z);
+		return go;
+	}
+
+	static GameObject Sprite(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)
+	{
+		var go = Make(name, parent, x, y, z);
+		go.AddComponent<SpriteRenderer>();
+		return go;
+	}
+
+	static GameObject Circle(string name, GameObject parent, int slot, int slots)
+	{
+		double a = 2 * Math.PI * slot / slots;
+		var go = Sprite(name, parent, (float)(Ring * Math.Cos(a)), (float)(Ring * Math.Sin(a)));
+		go.AddComponent<CircleCollider2D>().radius = 0.4f;
+		return go;
+	}
+
+	static GameObject Button(string name, GameObject parent = null, string label = null)
+	{
+		var go = Sprite(name, parent);
+		go.AddComponent<Button>().colors = new ColorBlock { normalColor = Color.white, highlightedColor = new Color(1, 1, 0.5f), pressedColor = new Color(0.5f, 0.5f, 0.5f) };
+		if (label != null) Make(label, go).AddComponent<Text>();
+		return go;
+	}
+
+	/// <summary>An object by hierarchy path, active or not.</summary>
+	public static GameObject Get(string path)
+	{
+		var parts = path.Split('/');
+		return Engine.objects.FirstOrDefault(go => {
+			var t = go.transform; int i = parts.Length - 1;
+			while (i >= 0 && t != null && t.name == parts[i]) { t = t.parent; i--; }
+			return i < 0;
+		});
+	}
+
+	public static void Build(string scene)
+	{
+		var camera = Make("Main Camera", null, 0, 0, -10);
+		camera.AddComponent<Camera>();
+		camera.AddComponent<Animator>();
+		bool menu = scene.StartsWith("mainmenu");
+		var script = ScriptFor(scene);
+
+		var eyeObjects = new List<GameObject>();
+		var lidObjects = new List<GameObject>();
+		foreach (var name in Characters)
+		{
+			var c = Make(name);
+			var mouthObject = Sprite("mouth", c);
+			var animator = mouthObject.AddComponent<Animator>();
+			foreach (var kind in new[] { "basic", "mad", "happy" }) animator.events[kind + " talk"] = kind + "_talk";
+			Wire(mouthObject.AddComponent<mouth>(), scene);
+			foreach (var side in new[] { "eyeL", "eyeR" }) eyeObjects.Add(Sprite("eye", Sprite(side, c, side == "eyeL" ? -0.5f : 0.5f, 1)));
+			foreach (var lid in Lids)
+			{
+				lidObjects.Add(Sprite(lid, c, lid.Contains("L") ? -0.5f : 0.5f, 1));
+				Sprite("eyelid_white", lidObjects.Last());
+				Sprite(lid + " line", c, lid.Contains("L") ? -0.5f : 0.5f, 1.5f);
+			}
+			foreach (var part in Parts) Sprite(part, c);
+			foreach (var part in Parts) Get(name + "/" + part).GetComponent<SpriteRenderer>().enabled = false;
+			Get(name + "/plate").GetComponent<SpriteRenderer>().enabled = true;
+			Get(name + "/writing").AddComponent<Animator>();
+		}
+		Get("BRO BASH").SetActive(false);
+		Get("GUY BASH").SetActive(false);
+
+		var lookat = Make("lookat");
+		for (int i = 0; i < Targets.Length; i++) Make(Targets[i], lookat, (float)(3 * Math.Cos(i)), (float)(3 * Math.Sin(i)));
+		var register = Make("register");
+		for (int i = 1; i <= 3; i++) Sprite("register_000" + i, register);
+		var pressf = Make("pressf");
+		foreach (var part in new[] { "pressf_bg", "pressf_shadow", "pressf_hand" }) Sprite(part, pressf).GetComponent<SpriteRenderer>().enabled = false;
+		Sprite("bg_eyeline");
+		Sprite("bubbles");
+
+		// Gaze: the origins at the centre, the circles and the views each at its own angle on a ring.
+		var origins = Make("origins");
+		foreach (var name in Origins) Make(name, origins);
+		var circles = Make("circles");
+		var ring = Circles.Concat(Views).ToArray();
+		int slots = ring.Length % 2 == 0 ? ring.Length + 1 : ring.Length;
+		var views = new List<GameObject>();
+		for (int i = 0; i < ring.Length; i++)
+		{
+			var path = ring[i].Split('/');
+			var go = Circle(path.Last(), path.Length > 1 ? Get(path[0]) : (i < Circles.Length ? circles : null), i, slots);
+			if (i < Circles.Length) go.layer = CircleLayer; else views.Add(go);
+		}
+
+		// The textbox UI.
+		var textbox = Button("Textbox", null, "Text");
+		var returnbox = Button("Return");
+		var tip = Sprite("tip");
+		Make("text", tip).AddComponent<Text>();
+		foreach (var go in new[] { textbox, returnbox, tip }) go.SetActive(false);
+		Button("startbtn", null, "label").SetActive(false);
+
+		GameObject[] levelbtns = null, lockgraphics = null, regionbtns = null, regionextras = null, tenders = null;
+		if (menu)
+		{
+			var menubuttons = Make("menubuttons");
+			levelbtns = Enumerable.Range(0, 12).Select(i => Button("level" + i, menubuttons, "label")).ToArray();
+			lockgraphics = Enumerable.Range(0, 12).Select(i => Sprite("lock" + i, menubuttons)).ToArray();
+			var regionpos = Make("regionpos");
+			regionbtns = new[] { "http", "usa", "jpn", "cn", "aus" }.Select(r => Button(r, regionpos)).ToArray();
+			regionextras = Enumerable.Range(0, 3).Select(i => Sprite("regionextra" + i, regionpos)).ToArray();
+			var tender = Sprite("Girl", null, 0, -12, -1);
+			tender.AddComponent<CircleCollider2D>().radius = 0.4f;
+			tenders = new[] { tender };
+		}
+
+		var scripts = Make("scripts");
+		foreach (var type in new[] { typeof(anims), typeof(sndcontrol), typeof(buttons), typeof(keylogger), typeof(quitgame), typeof(eyesfollowmouse) })
+			Wire(scripts.AddComponent(type), scene);
+		if (script != null && !menu) Wire(scripts.AddComponent<scenarios_reuse>(), scene);
+		if (script != null) Wire(scripts.AddComponent(script), scene);
+
+		var eyes = scripts.GetComponent<eyesfollowmouse>();
+		var mouseeyes = new[] { "GUY/eyeL/eye", "GUY/eyeR/eye", "BABY/eyeL/eye", "BABY/eyeR/eye" }.Select(Get).ToArray();
+		eyes.mouseeyes = mouseeyes;
+		eyes.anims = mouseeyes.Concat(eyeObjects.Where(e => !mouseeyes.Contains(e))).Concat(lidObjects).ToArray();
+		eyes.eyesmax = mouseeyes.Select(e => 0.2f).ToArray();
+		eyes.eyespd = mouseeyes.Select(e => 0.1f).ToArray();
+		eyes.eyesinvert = mouseeyes.Select(e => false).ToArray();
+		eyes.views = views.ToArray();
+		eyes.origins = Origins.Select(o => Get("origins/" + o)).ToArray();
+		eyes.circles = new LayerMask { value = 1 << CircleLayer };
+
+		var logger = scripts.GetComponent<keylogger>();
+		logger.testing = menu ? new[] { "wortheverypenny", "tender", "f", "1", "2", "3", "trainer", "resetsave", "password123" } : new[] { "wortheverypenny", "tender", "f", "1", "2", "3" };
+		logger.tenders = tenders ?? new GameObject[0];
+
+		if (menu)
+		{
+			var mm = scripts.GetComponent<scenarios_mainmenu>();
+			mm.prog = new[] { 0, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 2 };
+			mm.levelbtns = levelbtns; mm.lockgraphics = lockgraphics; mm.regionbtns = regionbtns; mm.regionextras = regionextras;
+		}
+		var reuse = scripts.GetComponent<scenarios_reuse>();
+		if (reuse)
+		{
+			reuse.textboxgo = textbox; reuse.textinbox = Get("Textbox/Text"); reuse.returnboxgo = returnbox;
+			reuse.tipgo = tip; reuse.texttip = Get("tip/text"); reuse.defaultbuttoncolor = Color.white;
+		}
+		if (scripts.GetComponent<scenarios_babybed>() is scenarios_babybed bed)
+		{
+			bed.eyedistmin = 0.05f; bed.eyedistmax = 0.5f; bed.eyedisttransfer = 0.02f;
+			bed.eyespdmin = 0.05f; bed.eyespdmax = 1f; bed.eyespdtransfer = 0.02f;
+		}
+		if (scripts.GetComponent<scenarios_funeral>() is scenarios_funeral funeral) funeral.eyemax = 0.5f;
+	}
+
+	/// <summary>Inspector values: a blank clip for every AudioClip field, colours, and every GameObject field by its name.</summary>
+	static void Wire(Component c, string scene)
+	{
+		foreach (var f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			if (f.FieldType == typeof(AudioClip)) f.SetValue(c, new AudioClip { name = f.Name });
+			else if (f.FieldType == typeof(Color)) f.SetValue(c, new Color(0.4f, 0.7f, 1f));
+			else if (f.FieldType == typeof(GameObject)) f.SetValue(c, Find(f.Name, scene));
+		}
+	}
+
+	static GameObject Find(string field, string scene)
+	{
+		switch (field)
+		{
+			case "CameraObject": return Get("Main Camera");
+			case "guybash": return Get("GUY BASH");
+			case "brobash": return Get("BRO BASH");
+			case "boss_writing": return Get("BOSS/writing");
+		}
+		if (field.EndsWith("_mouth")) return Get(field.Substring(0, field.Length - 6).ToUpper() + "/mouth");
+		if (field.StartsWith("eyelid"))
+		{
+			var name = field.Replace("_line", "");
+			return Get((scene == "baby_bed" ? "BABY/" : "GUY/") + name + (field.Contains("_line") ? " line" : ""));
+		}
+		return Characters.Contains(field.ToUpper()) ? Get(field.ToUpper()) : Get(field);
+	}
+}
