@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Runs the example host on a scene with fresh prefs, as a player would type the commands.</summary>
+public static class Play
+{
+	public static void FreshPrefs()
+	{
+		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "program-tests.prefs");
+		File.Delete(PlayerPrefs.path);
+		PlayerPrefs.Reload();
+	}
+
+	public static Host Start(string scene, bool fresh = true)
+	{
+		if (fresh) FreshPrefs();
+		return new Host(scene);
+	}
+
+	public static List<string> Run(this Host host, params string[] commands)
+	{
+		int from = Engine.output.Count;
+		foreach (var c in commands) host.Run(c);
+		return Engine.output.GetRange(from, Engine.output.Count - from);
+	}
+
+	public static T Script<T>() where T : Component => GameObject.Find("scripts").GetComponent<T>();
+}
