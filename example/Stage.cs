@@ -85,11 +85,12 @@ public static class Stage
 
 	public static void Build(string scene)
 	{
+		var script = ScriptFor(scene);
+		if (script == null) return;
 		var camera = Make("Main Camera", null, 0, 0, -10);
 		camera.AddComponent<Camera>();
 		camera.AddComponent<Animator>();
 		bool menu = scene.StartsWith("mainmenu");
-		var script = ScriptFor(scene);
 
 		var eyeObjects = new List<GameObject>();
 		var lidObjects = new List<GameObject>();
@@ -104,6 +105,7 @@ public static class Stage
 			foreach (var lid in Lids)
 			{
 				lidObjects.Add(Sprite(lid, c, lid.Contains("L") ? -0.5f : 0.5f, 1));
+				lidObjects.Last().transform.localScale = new Vector3(1, 0, 1); // open
 				Sprite("eyelid_white", lidObjects.Last());
 				Sprite(lid + " line", c, lid.Contains("L") ? -0.5f : 0.5f, 1.5f);
 			}
@@ -163,8 +165,8 @@ public static class Stage
 		var scripts = Make("scripts");
 		foreach (var type in new[] { typeof(anims), typeof(sndcontrol), typeof(buttons), typeof(keylogger), typeof(quitgame), typeof(eyesfollowmouse) })
 			Wire(scripts.AddComponent(type), scene);
-		if (script != null && !menu) Wire(scripts.AddComponent<scenarios_reuse>(), scene);
-		if (script != null) Wire(scripts.AddComponent(script), scene);
+		if (!menu) Wire(scripts.AddComponent<scenarios_reuse>(), scene);
+		Wire(scripts.AddComponent(script), scene);
 
 		var eyes = scripts.GetComponent<eyesfollowmouse>();
 		var mouseeyes = new[] { "GUY/eyeL/eye", "GUY/eyeR/eye", "BABY/eyeL/eye", "BABY/eyeR/eye" }.Select(Get).ToArray();

@@ -21,7 +21,7 @@ public static class Play
 		return new Host(scene);
 	}
 
-	public static List<string> Run(this Host host, params string[] commands)
+	public static List<string> Do(this Host host, params string[] commands)
 	{
 		int from = Engine.output.Count;
 		foreach (var c in commands) host.Run(c);
