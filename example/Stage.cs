@@ -117,8 +117,6 @@ public static class Stage
 		Get("BRO BASH").SetActive(false);
 		Get("GUY BASH").SetActive(false);
 
-		var lookat = Make("lookat");
-		for (int i = 0; i < Targets.Length; i++) Make(Targets[i], lookat, (float)(3 * Math.Cos(i)), (float)(3 * Math.Sin(i)));
 		var register = Make("register");
 		for (int i = 1; i <= 3; i++) Sprite("register_000" + i, register);
 		var pressf = Make("pressf");
@@ -139,6 +137,10 @@ public static class Stage
 			var go = Circle(path.Last(), path.Length > 1 ? Get(path[0]) : (i < Circles.Length ? circles : null), i, slots);
 			if (i < Circles.Length) go.layer = CircleLayer; else views.Add(go);
 		}
+
+		// What NPC eyes look at; after the circles, so that a name that both hold finds the circle.
+		var lookat = Make("lookat");
+		for (int i = 0; i < Targets.Length; i++) Make(Targets[i], lookat, (float)(3 * Math.Cos(i)), (float)(3 * Math.Sin(i)));
 
 		// The textbox UI.
 		var textbox = Button("Textbox", null, "Text");

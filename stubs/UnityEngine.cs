@@ -50,7 +50,9 @@ namespace UnityEngine
 		public static void Call(Component c, string method, params object[] args)
 		{
 			var m = c.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, args.Select(a => a.GetType()).ToArray(), null);
-			m?.Invoke(c, args);
+			// As in Unity, an exception in a script is logged and the frame goes on.
+			try { m?.Invoke(c, args); }
+			catch (TargetInvocationException e) { Print($"[exception] {c.GetType().Name}.{method}: {e.InnerException}"); }
 		}
 
 		/// <summary>Clears all engine state, for a fresh start.</summary>

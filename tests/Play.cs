@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -29,4 +30,22 @@ public static class Play
 	}
 
 	public static T Script<T>() where T : Component => GameObject.Find("scripts").GetComponent<T>();
+}
+
+public static class Levels
+{
+	/// <summary>From the menu, as a player gets there: the level's button, then the click on its intro.</summary>
+	public static Host Enter(string scene)
+	{
+		var host = Play.Start("mainmenu");
+		host.Do("press buttons.levelclick " + scene, "wait 20", "press scenarios_reuse.textclick");
+		return host;
+	}
+
+	/// <summary>The mouse on the point opposite a stage object, across the gaze origins.</summary>
+	public static string Opposite(string name, int ms)
+	{
+		var p = Host.Position(name);
+		return FormattableString.Invariant($"mouse {-p.x} {-p.y} {ms}");
+	}
 }
