@@ -17,13 +17,18 @@ public static class Stage
 		"dadshirt", "dog", "dogright", "down", "girl", "li", "mc", "mcpenis", "mom", "notes", "penis", "pos1", "pos2", "right", "righteye", "sky",
 		"teets", "think", "up", "wall", "water" };
 	/// <summary>Every gaze name that a goal tests through the vision cone.</summary>
-	public static readonly string[] Circles = { "baby", "book", "boredom", "breasts", "bro", "bropenis", "dad", "dl", "dog", "down", "dr", "hair",
-		"left", "li", "mc", "mccoffee", "mcpenis", "mom", "notes", "npc", "penis", "right", "teets", "u", "ul", "up", "window" };
+	public static readonly string[] Circles = { "baby", "belly", "book", "boredom", "breasts", "bro", "bropenis", "buds", "busty", "dad", "dl", "dog",
+		"down", "dr", "hair", "left", "lefteye", "li", "mc", "mccoffee", "mcpenis", "mom", "notes", "npc", "penis", "preggo", "right", "righteye",
+		"teets", "u", "ul", "up", "window" };
+	/// <summary>Circles at a set angle, in degrees: the directions where their names point, and two that the funeral's
+	/// inverted eyes must see at once.</summary>
+	static readonly Dictionary<string, int> Angles = new Dictionary<string, int> { { "right", 0 }, { "up", 90 }, { "left", 180 }, { "down", 270 }, { "busty", 110 }, { "breasts", 250 } };
 	/// <summary>The views that shapeflag tests under the mouse.</summary>
 	public static readonly string[] Views = { "GUY/vision", "BABY/babyvision", "GUY/guy_eyeL", "GUY/guy_eyeR", "LEPER/leper_eyeL", "LEPER/leper_eyeR",
 		"hover_s", "hover_t", "hover_ear", "hover_o", "hover_i" };
 	static readonly string[] Origins = { "vision", "eyeL", "eyeR", "bosseye", "babyvision" };
-	public const float Ring = 8;
+	public const float Ring = 12;
+	const int Slots = 72;
 	public const int CircleLayer = 8;
 
 	static readonly Dictionary<string, Type> LevelScripts = new Dictionary<string, Type> {
@@ -56,9 +61,9 @@ public static class Stage
 		return go;
 	}
 
-	static GameObject Circle(string name, GameObject parent, int slot, int slots)
+	static GameObject Circle(string name, GameObject parent, int slot)
 	{
-		double a = 2 * Math.PI * slot / slots;
+		double a = 2 * Math.PI * slot / Slots;
 		var go = Sprite(name, parent, (float)(Ring * Math.Cos(a)), (float)(Ring * Math.Sin(a)));
 		go.AddComponent<CircleCollider2D>().radius = 0.4f;
 		return go;
@@ -122,20 +127,29 @@ public static class Stage
 		var pressf = Make("pressf");
 		foreach (var part in new[] { "pressf_bg", "pressf_shadow", "pressf_hand" }) Sprite(part, pressf).GetComponent<SpriteRenderer>().enabled = false;
 		Sprite("bg_eyeline");
-		Sprite("bubbles");
+		Sprite("bubbles").AddComponent<Animator>();
 
-		// Gaze: the origins at the centre, the circles and the views each at its own angle on a ring.
+		// Gaze: the origins at the centre (the eyes just above and below it), the circles and the views each at its
+		// own angle on a ring; no circle stands opposite another but where the names say so.
 		var origins = Make("origins");
-		foreach (var name in Origins) Make(name, origins);
+		foreach (var name in Origins) Make(name, origins, 0, name == "eyeL" ? 1 : name == "eyeR" ? -1 : 0);
 		var circles = Make("circles");
-		var ring = Circles.Concat(Views).ToArray();
-		int slots = ring.Length % 2 == 0 ? ring.Length + 1 : ring.Length;
-		var views = new List<GameObject>();
-		for (int i = 0; i < ring.Length; i++)
+		var taken = new Dictionary<int, string>();
+		foreach (var a in Angles) taken[a.Value * Slots / 360] = a.Key;
+		int next = 0;
+		foreach (var name in Circles.Where(c => !Angles.ContainsKey(c)))
 		{
-			var path = ring[i].Split('/');
-			var go = Circle(path.Last(), path.Length > 1 ? Get(path[0]) : (i < Circles.Length ? circles : null), i, slots);
-			if (i < Circles.Length) go.layer = CircleLayer; else views.Add(go);
+			while (taken.ContainsKey(next) || taken.ContainsKey((next + Slots / 2) % Slots)) next++;
+			taken[next] = name;
+		}
+		foreach (var slot in taken) Circle(slot.Value, circles, slot.Key).layer = CircleLayer;
+		var views = new List<GameObject>();
+		foreach (var view in Views)
+		{
+			while (taken.ContainsKey(next)) next++;
+			taken[next] = view;
+			var path = view.Split('/');
+			views.Add(Circle(path.Last(), path.Length > 1 ? Get(path[0]) : null, next));
 		}
 
 		// What NPC eyes look at; after the circles, so that a name that both hold finds the circle.
@@ -159,7 +173,7 @@ public static class Stage
 			var regionpos = Make("regionpos");
 			regionbtns = new[] { "http", "usa", "jpn", "cn", "aus" }.Select(r => Button(r, regionpos)).ToArray();
 			regionextras = Enumerable.Range(0, 3).Select(i => Sprite("regionextra" + i, regionpos)).ToArray();
-			var tender = Sprite("Girl", null, 0, -12, -1);
+			var tender = Sprite("Girl", null, 0, -2 * Ring, -1);
 			tender.AddComponent<CircleCollider2D>().radius = 0.4f;
 			tenders = new[] { tender };
 		}

@@ -52,7 +52,7 @@ namespace UnityEngine
 			var m = c.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, args.Select(a => a.GetType()).ToArray(), null);
 			// As in Unity, an exception in a script is logged and the frame goes on.
 			try { m?.Invoke(c, args); }
-			catch (TargetInvocationException e) { Print($"[exception] {c.GetType().Name}.{method}: {e.InnerException}"); }
+			catch (TargetInvocationException e) { Print($"[exception] {c.GetType().Name}.{method}: {e.InnerException.GetType().Name}: {e.InnerException.Message}"); }
 		}
 
 		/// <summary>Clears all engine state, for a fresh start.</summary>

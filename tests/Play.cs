@@ -42,10 +42,21 @@ public static class Levels
 		return host;
 	}
 
-	/// <summary>The mouse on the point opposite a stage object, across the gaze origins.</summary>
-	public static string Opposite(string name, int ms)
+	static string Mouse(Vector3 p, int ms) => FormattableString.Invariant($"mouse {p.x} {p.y} {ms}");
+
+	/// <summary>The mouse where the gaze origin's inverted ray meets the stage object: across the origin from it.</summary>
+	public static string Opposite(string name, int ms, string origin = "vision")
 	{
-		var p = Host.Position(name);
-		return FormattableString.Invariant($"mouse {-p.x} {-p.y} {ms}");
+		Vector3 e = Host.Position("origins/" + origin), t = Host.Position(name);
+		return Mouse(e - (t - e) * (2 / (t - e).magnitude), ms);
+	}
+
+	/// <summary>The mouse where one origin's inverted ray meets one object and another's meets another.</summary>
+	public static string Opposite(string name1, string origin1, string name2, string origin2, int ms)
+	{
+		Vector3 e1 = Host.Position("origins/" + origin1), d1 = e1 - Host.Position(name1);
+		Vector3 e2 = Host.Position("origins/" + origin2), d2 = e2 - Host.Position(name2);
+		float s = ((e2.x - e1.x) * d2.y - (e2.y - e1.y) * d2.x) / (d1.x * d2.y - d1.y * d2.x);
+		return Mouse(e1 + d1 * s, ms);
 	}
 }
