@@ -39,10 +39,5 @@ namespace Boo.Lang.Runtime
 		public static object Coerce(object value, Type toType) => toType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, toType);
 
 		public static string op_Addition(string left, string right) => left + right;
-		public static object op_Addition(object left, object right)
-		{
-			if (left is string || right is string) return string.Concat(left, right);
-			return Convert.ToDouble(left) + Convert.ToDouble(right);
-		}
 	}
 }

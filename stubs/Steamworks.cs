@@ -8,7 +8,7 @@ namespace Steamworks
 {
 	public struct SteamLeaderboard_t { public ulong m_SteamLeaderboard; }
 	public struct SteamAPICall_t { public ulong m_SteamAPICall; }
-	public struct LeaderboardFindResult_t { public SteamLeaderboard_t m_hSteamLeaderboard; public byte m_bLeaderboardFound; }
+	public struct LeaderboardFindResult_t { public SteamLeaderboard_t m_hSteamLeaderboard; }
 	public enum ELeaderboardUploadScoreMethod { k_ELeaderboardUploadScoreMethodNone, k_ELeaderboardUploadScoreMethodKeepBest, k_ELeaderboardUploadScoreMethodForceUpdate }
 
 	public static class SteamUserStats
@@ -29,7 +29,7 @@ namespace Steamworks
 		{
 			if (!leaderboards.Contains(name)) leaderboards.Add(name);
 			var call = new SteamAPICall_t { m_SteamAPICall = (ulong)found.Count + 1 };
-			found[call.m_SteamAPICall] = new LeaderboardFindResult_t { m_hSteamLeaderboard = new SteamLeaderboard_t { m_SteamLeaderboard = (ulong)leaderboards.IndexOf(name) + 1 }, m_bLeaderboardFound = 1 };
+			found[call.m_SteamAPICall] = new LeaderboardFindResult_t { m_hSteamLeaderboard = new SteamLeaderboard_t { m_SteamLeaderboard = (ulong)leaderboards.IndexOf(name) + 1 } };
 			return call;
 		}
 

@@ -162,12 +162,10 @@ namespace UnityEngine
 
 	public class Transform : Component
 	{
-		Transform _parent;
+		public Transform parent;
 		public Vector3 localPosition;
 		public Vector3 localScale = new Vector3(1, 1, 1);
 
-		public Transform parent { get => _parent; set => _parent = value; }
-		public void SetParent(Transform p) => _parent = p;
 		public bool IsChildOf(Transform t) { for (var p = parent; p != null; p = p.parent) if (p == t) return true; return false; }
 
 		Vector3 parentScale => parent == null ? new Vector3(1, 1, 1) : parent.lossyScale;
@@ -191,7 +189,6 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public float magnitude => (float)Math.Sqrt(x * x + y * y);
-		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
 		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
 		public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
@@ -203,7 +200,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) { }
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);

@@ -7,7 +7,7 @@ using System.Globalization;
 namespace UnityScript.Lang
 {
 	/// <summary>A list that grows when an index past its end is set.</summary>
-	public class Array : IEnumerable
+	public class Array
 	{
 		readonly ArrayList items = new ArrayList();
 		public int length => items.Count;
@@ -16,7 +16,6 @@ namespace UnityScript.Lang
 			get => index < items.Count ? items[index] : null;
 			set { while (items.Count <= index) items.Add(null); items[index] = value; }
 		}
-		public IEnumerator GetEnumerator() => items.GetEnumerator();
 	}
 
 	public static class UnityRuntimeServices
