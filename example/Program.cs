@@ -1,6 +1,7 @@
 // The host's part: what Unity does around the game's scripts. It loads the named scene, runs 20 ms
 // frames, feeds the mouse and keys from standard input and prints what the screen and speakers give.
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -32,15 +33,15 @@ public class Host
 	/// <summary>Prints the textbox, its tip and its return box when they change.</summary>
 	void Watch()
 	{
-		var box = Engine.objects.FirstOrDefault(o => o.name == "Textbox");
-		string text = box && box.activeInHierarchy ? Stage.Get("Textbox/Text").GetComponent<Text>().text : null;
-		string tip = Stage.Get("tip") is GameObject t && t.activeInHierarchy ? Stage.Get("tip/text").GetComponent<Text>().text : null;
+		string text = Shown("Textbox", "Textbox/Text"), tip = Shown("tip", "tip/text");
 		bool ret = Stage.Get("Return") is GameObject r && r.activeInHierarchy;
 		if (text != shownText && text != null) Engine.Print("[textbox] " + text.Replace("\n", " / "));
 		if (tip != shownTip && tip != null) Engine.Print("[tip] " + tip);
 		if (ret && !shownReturn) Engine.Print("[return box]");
 		shownText = text; shownTip = tip; shownReturn = ret;
 	}
+
+	static string Shown(string box, string label) => Stage.Get(box) is GameObject b && b.activeInHierarchy ? Stage.Get(label).GetComponent<Text>().text : null;
 
 	public static Vector3 Position(string name) => (Stage.Get(name) ?? throw new ArgumentException("no stage object " + name)).transform.position;
 
@@ -57,7 +58,7 @@ public class Host
 				Frames(int.Parse(words.Last()));
 				break;
 			case "mouse":
-				Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0);
+				Input.mousePosition = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0);
 				Frames(int.Parse(words[3]));
 				break;
 			case "wait": Frames(int.Parse(words[1])); break;
@@ -114,6 +115,8 @@ public class Host
 		Engine.onOutput = Console.WriteLine;
 		var host = new Host(args.Length > 0 ? args[0] : "mainmenu");
 		string line;
-		while (!Engine.quit && (line = Console.ReadLine()) != null) host.Run(line);
+		while (!Engine.quit && (line = Console.ReadLine()) != null)
+			try { host.Run(line); }
+			catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException) { Console.WriteLine(e.Message); }
 	}
 }

@@ -114,9 +114,7 @@ public static class Stage
 				Sprite("eyelid_white", lidObjects.Last());
 				Sprite(lid + " line", c, lid.Contains("L") ? -0.5f : 0.5f, 1.5f);
 			}
-			foreach (var part in Parts) Sprite(part, c);
-			foreach (var part in Parts) Get(name + "/" + part).GetComponent<SpriteRenderer>().enabled = false;
-			Get(name + "/plate").GetComponent<SpriteRenderer>().enabled = true;
+			foreach (var part in Parts) Sprite(part, c).GetComponent<SpriteRenderer>().enabled = part == "plate";
 			Get(name + "/writing").AddComponent<Animator>();
 		}
 		Get("BRO BASH").SetActive(false);
@@ -196,7 +194,8 @@ public static class Stage
 		eyes.circles = new LayerMask { value = 1 << CircleLayer };
 
 		var logger = scripts.GetComponent<keylogger>();
-		logger.testing = menu ? new[] { "wortheverypenny", "tender", "f", "1", "2", "3", "trainer", "resetsave", "password123" } : new[] { "wortheverypenny", "tender", "f", "1", "2", "3" };
+		var words = new[] { "wortheverypenny", "tender", "f", "1", "2", "3" };
+		logger.testing = menu ? words.Concat(new[] { "trainer", "resetsave", "password123" }).ToArray() : words;
 		logger.tenders = tenders ?? new GameObject[0];
 
 		if (menu)
