@@ -78,15 +78,7 @@ public static class Stage
 	}
 
 	/// <summary>An object by hierarchy path, active or not.</summary>
-	public static GameObject Get(string path)
-	{
-		var parts = path.Split('/');
-		return Engine.objects.FirstOrDefault(go => {
-			var t = go.transform; int i = parts.Length - 1;
-			while (i >= 0 && t != null && t.name == parts[i]) { t = t.parent; i--; }
-			return i < 0;
-		});
-	}
+	public static GameObject Get(string path) => Engine.objects.FirstOrDefault(go => go.EndsWithPath(path));
 
 	public static void Build(string scene)
 	{

@@ -111,18 +111,16 @@ namespace UnityEngine
 		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 
 		/// <summary>An active object by name, or by the end of its hierarchy path, such as "GUY/eyelidL line".</summary>
-		public static GameObject Find(string path)
+		public static GameObject Find(string path) => Engine.objects.FirstOrDefault(go => go.activeInHierarchy && go.EndsWithPath(path));
+
+		/// <summary>Whether the object's name, and its parents' names before it, end the path.</summary>
+		public bool EndsWithPath(string path)
 		{
 			var parts = path.Split('/');
-			foreach (var go in Engine.objects)
-			{
-				if (!go.activeInHierarchy) continue;
-				var t = go.transform;
-				int i = parts.Length - 1;
-				while (i >= 0 && t != null && t.name == parts[i]) { t = t.parent; i--; }
-				if (i < 0) return go;
-			}
-			return null;
+			var t = transform;
+			int i = parts.Length - 1;
+			while (i >= 0 && t != null && t.name == parts[i]) { t = t.parent; i--; }
+			return i < 0;
 		}
 	}
 
