@@ -172,7 +172,7 @@ namespace UnityEngine
 		public Vector3 position
 		{
 			get => parent == null ? localPosition : parent.position + Vector3.Scale(parentScale, localPosition);
-			set { var o = parent == null ? Vector3.zero : parent.position; var s = parentScale; var d = value - o; localPosition = new Vector3(d.x / s.x, d.y / s.y, d.z / s.z); }
+			set => localPosition = parent == null ? value : parent.InverseTransformPoint(value);
 		}
 
 		public Vector3 InverseTransformPoint(Vector3 p)
