@@ -16,7 +16,6 @@ namespace Steamworks
 		public static HashSet<string> achievements = new HashSet<string>();
 		public static List<string> leaderboards = new List<string>();
 		public static Dictionary<string, int> scores = new Dictionary<string, int>();
-		internal static Dictionary<ulong, LeaderboardFindResult_t> found = new Dictionary<ulong, LeaderboardFindResult_t>();
 
 		public static bool SetAchievement(string name)
 		{
@@ -25,12 +24,11 @@ namespace Steamworks
 		}
 		public static bool StoreStats() => true;
 
+		/// <summary>The call names the board it finds: its place in the list, from 1.</summary>
 		public static SteamAPICall_t FindLeaderboard(string name)
 		{
 			if (!leaderboards.Contains(name)) leaderboards.Add(name);
-			var call = new SteamAPICall_t { m_SteamAPICall = (ulong)found.Count + 1 };
-			found[call.m_SteamAPICall] = new LeaderboardFindResult_t { m_hSteamLeaderboard = new SteamLeaderboard_t { m_SteamLeaderboard = (ulong)leaderboards.IndexOf(name) + 1 } };
-			return call;
+			return new SteamAPICall_t { m_SteamAPICall = (ulong)leaderboards.IndexOf(name) + 1 };
 		}
 
 		public static SteamAPICall_t UploadLeaderboardScore(SteamLeaderboard_t board, ELeaderboardUploadScoreMethod method, int score, int[] details, int detailCount)
@@ -53,7 +51,7 @@ namespace Steamworks
 		public void Set(SteamAPICall_t call, APIDispatchDelegate func = null)
 		{
 			if (func != null) handler = func;
-			object result = SteamUserStats.found[call.m_SteamAPICall];
+			object result = new LeaderboardFindResult_t { m_hSteamLeaderboard = new SteamLeaderboard_t { m_SteamLeaderboard = call.m_SteamAPICall } };
 			handler?.Invoke((T)result, false);
 		}
 	}
