@@ -188,9 +188,11 @@ public class eyesfollowmouse : MonoBehaviour
    {
       int index = inter(Convert.ToInt32(animsp[pather(go.transform)]));
       Vector3 vector = gos.transform.InverseTransformPoint(goe.transform.position);
+      vector.z = 0f;
+      vector = Vector3.ClampMagnitude(vector, dist / 28f);
       // Keeps the eye's own depth so only x and y move.
       vector.z = go.transform.localPosition.z;
-      ((Hashtable)animsp)[index + "_posend"] = Vector3.ClampMagnitude(vector, dist / 28f);
+      ((Hashtable)animsp)[index + "_posend"] = vector;
       ((Hashtable)animsp)[index + "_posstart"] = go.transform.localPosition;
       System.Single now = Time.time;
       ((Hashtable)animsp)[index + "_timestart"] = now;

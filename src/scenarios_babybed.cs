@@ -197,7 +197,7 @@ public class scenarios_babybed : MonoBehaviour
                 script_anims.retainer().mainmenumouth = b >= 40 ? "happy" : "mad";
                 script_anims.retainer().mainmenushadow = true;
                 script_anims.retainer().eyelidL = b <= 60 ? (b >= 40 ? 0.4f : 0.2f) : 0.6f;
-                script_anims.retainer().eyelidR = a <= 60 ? (b >= 40 ? 0.4f : 0.6f) : 0.2f;
+                script_anims.retainer().eyelidR = a <= 60 ? (a >= 40 ? 0.4f : 0.6f) : 0.2f;
                 script_anims.retainer().awardachievement = "baby";
                 StartCoroutine(script_scenario_reuse.textbox(ending, 2, textcolor, string.Empty));
                 // Clearing the phase stops further phase handling while the ending text shows.

@@ -139,7 +139,7 @@ public class scenarios_cashier : MonoBehaviour {
 				baseobj.timeforce(5000,0);
 
 				baseobj.addgoal(0,new Hash { {"type","look"}, {"gaze","npc"}, {"time",2000}, {"action","happy talk"}, {"inaction","basic"}, {"prog",0}, {"goal","goal"} });
-				baseobj.addgoal(1,new Hash { {"type","glance"}, {"gaze","right"}, {"count",1}, {"prog",0}, {"goal","thief3"} , {"phaseless",1} });
+				baseobj.addgoal(1,new Hash { {"type","glance"}, {"gaze","right"}, {"count",1}, {"prog",0}, {"goal","thief"} , {"phaseless",1} });
 				
 				break;
 

@@ -132,7 +132,7 @@ public class scenarios_letsplay : MonoBehaviour
 				x.eyelid(eyelidR,eyelidR_line,z);
 				x.eyelid(eyelidR_flip,eyelidR_line_flip,-z);
 			}
-			p.changegoal(0, "time", null, 1);
+			p.changegoal(1, "time", null, 1);
 		}
 		else if (currentPhase == "leperlefteye")
 		{
@@ -144,7 +144,7 @@ public class scenarios_letsplay : MonoBehaviour
 				x.eyelid(eyelidL,eyelidL_line,z);
 				x.eyelid(eyelidL_flip,eyelidL_line_flip,-z);
 			}
-			p.changegoal(0, "time", null, 1);
+			p.changegoal(2, "time", null, 1);
 		}
 		else if (currentPhase == "leperrighteye")
 		{
@@ -155,7 +155,7 @@ public class scenarios_letsplay : MonoBehaviour
 				x.eyelid(eyelidR,eyelidR_line,z);
 				x.eyelid(eyelidR_flip,eyelidR_line_flip,-z);
 			}
-			p.changegoal(0, "time", null, 1);
+			p.changegoal(3, "time", null, 1);
 		}
 		else if (currentPhase == "1")
 		{

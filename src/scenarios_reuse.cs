@@ -32,6 +32,7 @@ public class scenarios_reuse : MonoBehaviour {
 	public AudioClip snd_fail;
 	public Color defaultbuttoncolor;
 	int score;
+	CallResult<LeaderboardFindResult_t> callresult;
 	
 
 	public void Start () {
@@ -414,11 +415,13 @@ public class scenarios_reuse : MonoBehaviour {
   
   public void leaderboardentry(string name, int newscore) {
     score = newscore;
-    var callresult = CallResult<LeaderboardFindResult_t>.Create(this.onFindLeaderboard);
-    // The score is kept in a field because the upload happens later in the callback.
+    callresult = CallResult<LeaderboardFindResult_t>.Create(this.onFindLeaderboard);
+    // The score and the call result are kept in fields because the upload happens later in the
+    // callback, and a call result that is collected never calls back.
     callresult.Set(SteamUserStats.FindLeaderboard(name), this.onFindLeaderboard);
   }
   public void onFindLeaderboard(LeaderboardFindResult_t pCallback, bool failure) {
+    if (failure || pCallback.m_bLeaderboardFound == 0) return;
     var hLeaderboard = pCallback.m_hSteamLeaderboard;
     var pScoreDetails = new int[0];
     SteamUserStats.UploadLeaderboardScore(

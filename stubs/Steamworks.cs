@@ -8,7 +8,7 @@ namespace Steamworks
 {
 	public struct SteamLeaderboard_t { public ulong m_SteamLeaderboard; }
 	public struct SteamAPICall_t { public ulong m_SteamAPICall; }
-	public struct LeaderboardFindResult_t { public SteamLeaderboard_t m_hSteamLeaderboard; }
+	public struct LeaderboardFindResult_t { public SteamLeaderboard_t m_hSteamLeaderboard; public byte m_bLeaderboardFound; }
 	public enum ELeaderboardUploadScoreMethod { k_ELeaderboardUploadScoreMethodNone, k_ELeaderboardUploadScoreMethodKeepBest, k_ELeaderboardUploadScoreMethodForceUpdate }
 
 	public static class SteamUserStats
@@ -51,7 +51,7 @@ namespace Steamworks
 		public void Set(SteamAPICall_t call, APIDispatchDelegate func = null)
 		{
 			if (func != null) handler = func;
-			object result = new LeaderboardFindResult_t { m_hSteamLeaderboard = new SteamLeaderboard_t { m_SteamLeaderboard = call.m_SteamAPICall } };
+			object result = new LeaderboardFindResult_t { m_hSteamLeaderboard = new SteamLeaderboard_t { m_SteamLeaderboard = call.m_SteamAPICall }, m_bLeaderboardFound = 1 };
 			handler?.Invoke((T)result, false);
 		}
 	}

@@ -173,6 +173,10 @@ public class MenuTests
 		Assert.Equal("[textbox] Congratulations. / You've socially interacted with your cashier successfully.", output.Last());
 
 		host = Play.Start("cashier");
+		output = host.Do("press scenarios_reuse.textclick", "look npc 1500", "look mc 5200", "look right 100", "look npc 100");
+		Assert.Equal(new[] { "[achievement] thief", "[sound] snd_fail plays, volume 1", "[textbox] You're behaving as if you've stolen something.", "[return box]" }, output.TakeLast(4));
+
+		host = Play.Start("cashier");
 		output = host.Do("press scenarios_reuse.textclick", "look npc 1500", "look npc 4200");
 		Assert.Equal(new[] { "[textbox] Don't stare, it's impolite.", "[return box]" }, output.TakeLast(2));
 		output = host.Do("press scenarios_reuse.textclick", "wait 40");
