@@ -1,23 +1,26 @@
 #pragma warning disable 108 // new keyword hiding
 #pragma warning disable 114 // new keyword hiding
-[global::System.Serializable]
-public class scenarios_funeral : global::UnityEngine.MonoBehaviour
+using UnityEngine;
+using Boo.Lang;
+
+[System.Serializable]
+public class scenarios_funeral : MonoBehaviour
 {
-	public global::UnityEngine.AudioClip bgaud;
+	public AudioClip bgaud;
 	
-	public global::UnityEngine.Color textcolor;
+	public Color textcolor;
 	
-	public global::UnityEngine.GameObject guy_mouth;
+	public GameObject guy_mouth;
 	
-	public global::UnityEngine.GameObject busty_mouth;
+	public GameObject busty_mouth;
 	
-	public global::UnityEngine.GameObject bro_mouth;
+	public GameObject bro_mouth;
 	
-	public global::UnityEngine.GameObject girl_mouth;
+	public GameObject girl_mouth;
 	
 	public float eyemax;
 	
-	public global::UnityEngine.GameObject bro;
+	public GameObject bro;
 	
 	private int goalcompleting;
 	
@@ -29,9 +32,9 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 	/// Builds a goal table from alternating key, value arguments, so ("type", "look", "time", 3500)
 	/// gives type→look and time→3500. An odd final argument has no partner and is dropped.
 	/// </summary>
-	private static global::Boo.Lang.Hash goalhash(params object[] pairs)
+	private static Hash goalhash(params object[] pairs)
 	{
-		global::Boo.Lang.Hash hash = new global::Boo.Lang.Hash();
+		Hash hash = new Hash();
 		for (int i = 0; i + 1 < pairs.Length; i += 2)
 		{
 			hash.Add(pairs[i], pairs[i + 1]);
@@ -41,7 +44,7 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 	
 	public virtual void Update()
 	{
-		global::scenarios_reuse scenarios_reuse = this.GetComponent<global::scenarios_reuse>();
+		scenarios_reuse scenarios_reuse = this.GetComponent<scenarios_reuse>();
 		// levelphaser is consumed at most once per frame. It is cleared only after level()
 		// returns, so whatever level() does runs before the request is forgotten.
 		if (scenarios_reuse.levelphaser != null)
@@ -51,13 +54,13 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 		}
 	}
 	
-	public virtual void level(global::System.String phase)
+	public virtual void level(string phase)
 	{
-		global::scenarios_reuse scenarios_reuse = this.GetComponent<global::scenarios_reuse>();
-		global::sndcontrol sndcontrol = this.GetComponent<global::sndcontrol>();
-		global::anims anims = this.GetComponent<global::anims>();
-		global::eyesfollowmouse eyesfollowmouse = this.GetComponent<global::eyesfollowmouse>();
-		global::UnityEngine.GameObject plate = null;
+		scenarios_reuse scenarios_reuse = this.GetComponent<scenarios_reuse>();
+		sndcontrol sndcontrol = this.GetComponent<sndcontrol>();
+		anims anims = this.GetComponent<anims>();
+		eyesfollowmouse eyesfollowmouse = this.GetComponent<eyesfollowmouse>();
+		GameObject plate = null;
 		switch (phase)
 		{
 		case "0":
@@ -65,7 +68,7 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 			// Runs the scene's own start case by name. A scene called funeral2 dispatches
 			// "start_funeral2", so every scene name that loads this script needs a matching
 			// "start_" case below. Any other name matches no case and does nothing.
-			this.level((global::Boo.Lang.Runtime.RuntimeServices.op_Addition("start_", global::UnityEngine.Application.loadedLevelName)));
+			this.level("start_" + Application.loadedLevelName);
 			break;
 		case "start_funeral":
 			anims.retainer().mainmenumouth = "mad";
@@ -78,11 +81,11 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 			eyesfollowmouse.mousemoveupdate();
 			if (scenarios_reuse.currentregion == "aus")
 			{
-				this.StartCoroutine_Auto(scenarios_reuse.textbox("He carked it. Pay your respects.", 0, this.textcolor, global::System.String.Empty));
+				this.StartCoroutine(scenarios_reuse.textbox("He carked it. Pay your respects.", 0, this.textcolor, string.Empty));
 			}
 			else
 			{
-				this.StartCoroutine_Auto(scenarios_reuse.textbox("Pay your respects.", 0, this.textcolor, global::System.String.Empty));
+				this.StartCoroutine(scenarios_reuse.textbox("Pay your respects.", 0, this.textcolor, string.Empty));
 			}
 			scenarios_reuse.levelphase = "1";
 			break;
@@ -98,11 +101,11 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 			scenarios_reuse.clearphase();
 			if (scenarios_reuse.currentregion == "aus")
 			{
-				this.StartCoroutine_Auto(scenarios_reuse.textbox("You gonna have everyone spewing, taking the piss from him at his funeral.", 1, global::UnityEngine.Color.white, global::System.String.Empty));
+				this.StartCoroutine(scenarios_reuse.textbox("You gonna have everyone spewing, taking the piss from him at his funeral.", 1, Color.white, string.Empty));
 			}
 			else
 			{
-				this.StartCoroutine_Auto(scenarios_reuse.textbox("It\'s impolite to imitate the disability of your dead boss at his funeral.", 1, global::UnityEngine.Color.white, global::System.String.Empty));
+				this.StartCoroutine(scenarios_reuse.textbox("It\'s impolite to imitate the disability of your dead boss at his funeral.", 1, Color.white, string.Empty));
 			}
 			break;
 		// Shrinks each eye's reach as its goal timer runs. With fulltime 3000 and a time reading
@@ -110,7 +113,7 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 		// to 0 rather than going negative.
 		case "moveeyedist":
 			float fulltime = 3000f;
-			float remaining = default(float);
+			float remaining = 0;
 			// Once an eye has popped to the full eyemax it is left alone. Otherwise this scaling
 			// would pull it back down.
 			if (eyesfollowmouse.eyesmax[0] != this.eyemax)
@@ -143,7 +146,7 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 			}
 			// An empty table replaces the finished eye's goal, so the same pop is not offered
 			// again.
-			scenarios_reuse.addgoal(phase == "righteyepop"? 1 : 0, new global::Boo.Lang.Hash());
+			scenarios_reuse.addgoal(phase == "righteyepop"? 1 : 0, new Hash());
 			// Moves on only when both eyes are at full reach, whichever popped first.
 			if (eyesfollowmouse.eyesmax[0] == this.eyemax && eyesfollowmouse.eyesmax[1] == this.eyemax)
 			{
@@ -157,14 +160,14 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 		case "3_goalB":
 			if (phase == "3_goalA")
 			{
-				scenarios_reuse.addgoal(0, new global::Boo.Lang.Hash());
+				scenarios_reuse.addgoal(0, new Hash());
 				// goalcompleting counts finished mourner goals. Each slot is emptied as it
 				// completes, and the stage ends on the second one.
 				this.goalcompleting++;
 			}
 			if (phase == "3_goalB")
 			{
-				scenarios_reuse.addgoal(1, new global::Boo.Lang.Hash());
+				scenarios_reuse.addgoal(1, new Hash());
 				this.goalcompleting++;
 			}
 			if (this.goalcompleting == 2)
@@ -173,11 +176,11 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 				scenarios_reuse.cleargoals();
 				if (scenarios_reuse.currentregion == "aus")
 				{
-					this.StartCoroutine_Auto(scenarios_reuse.textbox("\"A top bloke.\"", 0, this.textcolor, global::System.String.Empty));
+					this.StartCoroutine(scenarios_reuse.textbox("\"A top bloke.\"", 0, this.textcolor, string.Empty));
 				}
 				else
 				{
-					this.StartCoroutine_Auto(scenarios_reuse.textbox("\"A good person.\"", 0, this.textcolor, global::System.String.Empty));
+					this.StartCoroutine(scenarios_reuse.textbox("\"A good person.\"", 0, this.textcolor, string.Empty));
 				}
 				scenarios_reuse.levelphase = "4";
 			}
@@ -185,17 +188,17 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 		case "4":
 			// Phases 4, 7 and 11 only load the next scene. Each new scene then enters through its
 			// own "start_" case via phase "0".
-			global::UnityEngine.Application.LoadLevel("funeral2");
+			Application.LoadLevel("funeral2");
 			break;
 		case "start_funeral2":
 			eyesfollowmouse.testingnow = true;
-			plate = global::UnityEngine.GameObject.Find("BUSTY/plate");
+			plate = GameObject.Find("BUSTY/plate");
 			// The two plate sprites are mutually exclusive. The "jpn" region shows "plate
 			// breasts", and every other region shows "plate". Both objects must exist under BUSTY,
 			// or GetComponent is called on a null result.
-			plate.GetComponent<global::UnityEngine.SpriteRenderer>().enabled = (scenarios_reuse.currentregion == "jpn"? false : true);
-			plate = global::UnityEngine.GameObject.Find("BUSTY/plate breasts");
-			plate.GetComponent<global::UnityEngine.SpriteRenderer>().enabled = (scenarios_reuse.currentregion == "jpn"? true : false);
+			plate.GetComponent<SpriteRenderer>().enabled = (scenarios_reuse.currentregion == "jpn"? false : true);
+			plate = GameObject.Find("BUSTY/plate breasts");
+			plate.GetComponent<SpriteRenderer>().enabled = (scenarios_reuse.currentregion == "jpn"? true : false);
 			anims.gotoAndPlay(this.busty_mouth, "mad");
 			eyesfollowmouse.npc_botheyes("busty,breasts_10_1,breasts_10_1");
 			eyesfollowmouse.eyesmax[0] = this.eyemax;
@@ -224,7 +227,7 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 			// Hands off to "inverter_" plus the current phase, such as "inverter_5". Only phases
 			// 5, 6, 8, 9 and 10 have such a case. In any other phase the flip happens, but no NPC
 			// reacts.
-			this.level((global::Boo.Lang.Runtime.RuntimeServices.op_Addition("inverter_", scenarios_reuse.levelphase)));
+			this.level("inverter_" + scenarios_reuse.levelphase);
 			break;
 		case "inverter_5":
 			// Phase 5 is satisfied only when neither eye is inverted.
@@ -232,7 +235,7 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 			{
 				eyesfollowmouse.npc_botheyes("busty,righteye_10_120,righteye_10_120");
 				anims.gotoAndPlay(this.busty_mouth, "mad talk");
-				scenarios_reuse.addgoal(2, new global::Boo.Lang.Hash());
+				scenarios_reuse.addgoal(2, new Hash());
 			}
 			else
 			{
@@ -278,7 +281,7 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 			{
 				eyesfollowmouse.npc_botheyes("busty,sky_10_300,sky_10_300");
 				anims.gotoAndPlay(this.busty_mouth, "happy talk");
-				scenarios_reuse.addgoal(2, new global::Boo.Lang.Hash());
+				scenarios_reuse.addgoal(2, new Hash());
 			}
 			else
 			{
@@ -311,17 +314,17 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 				scenarios_reuse.cleargoals();
 				if (scenarios_reuse.currentregion == "aus")
 				{
-					this.StartCoroutine_Auto(scenarios_reuse.textbox("\"A true blue legend.\"", 0, this.textcolor, global::System.String.Empty));
+					this.StartCoroutine(scenarios_reuse.textbox("\"A true blue legend.\"", 0, this.textcolor, string.Empty));
 				}
 				else
 				{
-					this.StartCoroutine_Auto(scenarios_reuse.textbox("\"Gone but not forgotten.\"", 0, this.textcolor, global::System.String.Empty));
+					this.StartCoroutine(scenarios_reuse.textbox("\"Gone but not forgotten.\"", 0, this.textcolor, string.Empty));
 				}
 				scenarios_reuse.levelphase = "7";
 			}
 			break;
 		case "7":
-			global::UnityEngine.Application.LoadLevel("funeral3");
+			Application.LoadLevel("funeral3");
 			break;
 		case "start_funeral3":
 			eyesfollowmouse.testingnow = true;
@@ -347,7 +350,7 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 			{
 				eyesfollowmouse.npc_botheyes("bro,up_15_300,up_15_300");
 				anims.gotoAndPlay(this.bro_mouth, "basic talk");
-				scenarios_reuse.addgoal(2, new global::Boo.Lang.Hash());
+				scenarios_reuse.addgoal(2, new Hash());
 			}
 			else
 			{
@@ -389,7 +392,7 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 			{
 				eyesfollowmouse.npc_botheyes("bro,down_15_300,down_15_300");
 				anims.gotoAndPlay(this.bro_mouth, "basic talk");
-				scenarios_reuse.addgoal(2, new global::Boo.Lang.Hash());
+				scenarios_reuse.addgoal(2, new Hash());
 			}
 			else
 			{
@@ -429,7 +432,7 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 			{
 				eyesfollowmouse.npc_botheyes("bro,breasts_15_300,breasts_15_300");
 				anims.gotoAndPlay(this.bro_mouth, "mad talk");
-				scenarios_reuse.addgoal(2, new global::Boo.Lang.Hash());
+				scenarios_reuse.addgoal(2, new Hash());
 			}
 			else
 			{
@@ -460,33 +463,33 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 				scenarios_reuse.cleargoals();
 				if (scenarios_reuse.currentregion == "aus")
 				{
-					this.StartCoroutine_Auto(scenarios_reuse.textbox("\"What a rort, he didn\'t get a fair go.\"", 0, this.textcolor, global::System.String.Empty));
+					this.StartCoroutine(scenarios_reuse.textbox("\"What a rort, he didn\'t get a fair go.\"", 0, this.textcolor, string.Empty));
 				}
 				else
 				{
-					this.StartCoroutine_Auto(scenarios_reuse.textbox("\"Taken too soon.\"", 0, this.textcolor, global::System.String.Empty));
+					this.StartCoroutine(scenarios_reuse.textbox("\"Taken too soon.\"", 0, this.textcolor, string.Empty));
 				}
 				scenarios_reuse.levelphase = "11";
 			}
 			break;
 		case "11":
-			global::UnityEngine.Application.LoadLevel("funeral4");
+			Application.LoadLevel("funeral4");
 			break;
 		case "start_funeral4":
 			sndcontrol.play(this.bgaud, 100, 1);
 			anims.gotoAndPlay(this.guy_mouth, "basic");
-			plate = global::UnityEngine.GameObject.Find("PREGGO/plate");
+			plate = GameObject.Find("PREGGO/plate");
 			// The same region rule applies to PREGGO's plates as to BUSTY's. All four plate
 			// objects must be present in this scene.
-			plate.GetComponent<global::UnityEngine.SpriteRenderer>().enabled = (scenarios_reuse.currentregion == "jpn"? false : true);
-			plate = global::UnityEngine.GameObject.Find("PREGGO/plate breasts");
-			plate.GetComponent<global::UnityEngine.SpriteRenderer>().enabled = (scenarios_reuse.currentregion == "jpn"? true : false);
+			plate.GetComponent<SpriteRenderer>().enabled = (scenarios_reuse.currentregion == "jpn"? false : true);
+			plate = GameObject.Find("PREGGO/plate breasts");
+			plate.GetComponent<SpriteRenderer>().enabled = (scenarios_reuse.currentregion == "jpn"? true : false);
 			anims.gotoAndPlay(this.girl_mouth, "basic");
 			eyesfollowmouse.npc_botheyes("preggo,busty_10_1,busty_10_1");
-			plate = global::UnityEngine.GameObject.Find("BUSTY/plate");
-			plate.GetComponent<global::UnityEngine.SpriteRenderer>().enabled = (scenarios_reuse.currentregion == "jpn"? false : true);
-			plate = global::UnityEngine.GameObject.Find("BUSTY/plate breasts");
-			plate.GetComponent<global::UnityEngine.SpriteRenderer>().enabled = (scenarios_reuse.currentregion == "jpn"? true : false);
+			plate = GameObject.Find("BUSTY/plate");
+			plate.GetComponent<SpriteRenderer>().enabled = (scenarios_reuse.currentregion == "jpn"? false : true);
+			plate = GameObject.Find("BUSTY/plate breasts");
+			plate.GetComponent<SpriteRenderer>().enabled = (scenarios_reuse.currentregion == "jpn"? true : false);
 			anims.gotoAndPlay(this.busty_mouth, "mad");
 			eyesfollowmouse.npc_botheyes("busty,breasts_10_1,breasts_10_1");
 			anims.gotoAndPlay(this.bro_mouth, "happy");
@@ -495,11 +498,11 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 			this.bro.SetActive(false);
 			if (scenarios_reuse.currentregion == "aus")
 			{
-				this.StartCoroutine_Auto(scenarios_reuse.textbox("Give her a shoulder, mate.", 0, this.textcolor, global::System.String.Empty));
+				this.StartCoroutine(scenarios_reuse.textbox("Give her a shoulder, mate.", 0, this.textcolor, string.Empty));
 			}
 			else
 			{
-				this.StartCoroutine_Auto(scenarios_reuse.textbox("Console your coworker.", 0, this.textcolor, global::System.String.Empty));
+				this.StartCoroutine(scenarios_reuse.textbox("Console your coworker.", 0, this.textcolor, string.Empty));
 			}
 			scenarios_reuse.levelphase = "12";
 			break;
@@ -531,11 +534,11 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 			scenarios_reuse.clearphase();
 			if (scenarios_reuse.currentregion == "aus")
 			{
-				this.StartCoroutine_Auto(scenarios_reuse.textbox("Quit measuring knockers, ya perv.", 1, global::UnityEngine.Color.white, global::System.String.Empty));
+				this.StartCoroutine(scenarios_reuse.textbox("Quit measuring knockers, ya perv.", 1, Color.white, string.Empty));
 			}
 			else
 			{
-				this.StartCoroutine_Auto(scenarios_reuse.textbox("Refrain from comparing breast sizes at the funeral service.", 1, global::UnityEngine.Color.white, global::System.String.Empty));
+				this.StartCoroutine(scenarios_reuse.textbox("Refrain from comparing breast sizes at the funeral service.", 1, Color.white, string.Empty));
 			}
 			break;
 		case "overkillA":
@@ -556,11 +559,11 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 			scenarios_reuse.clearphase();
 			if (scenarios_reuse.currentregion == "aus")
 			{
-				this.StartCoroutine_Auto(scenarios_reuse.textbox("You really gonna ogle the tits on your crying workmate in front of your preggers missus while at a funeral service?", 1, global::UnityEngine.Color.white, global::System.String.Empty));
+				this.StartCoroutine(scenarios_reuse.textbox("You really gonna ogle the tits on your crying workmate in front of your preggers missus while at a funeral service?", 1, Color.white, string.Empty));
 			}
 			else
 			{
-				this.StartCoroutine_Auto(scenarios_reuse.textbox("It\'s impolite to ogle the breasts of your grieving coworker while in full view of the woman pregnant with your child while at a funeral service.", 1, global::UnityEngine.Color.white, global::System.String.Empty));
+				this.StartCoroutine(scenarios_reuse.textbox("It\'s impolite to ogle the breasts of your grieving coworker while in full view of the woman pregnant with your child while at a funeral service.", 1, Color.white, string.Empty));
 			}
 			// Only this scolding path awards the "respect" achievement.
 			scenarios_reuse.cheevo("respect");
@@ -569,7 +572,7 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 			anims.gotoAndPlay(this.busty_mouth, "mad talk");
 			eyesfollowmouse.npc_botheyes("busty,breasts_10_300,breasts_10_300");
 			// The retalk goal in slot 5 is emptied so it fires only once per warning.
-			scenarios_reuse.addgoal(5, new global::Boo.Lang.Hash());
+			scenarios_reuse.addgoal(5, new Hash());
 			break;
 		case "13_fail":
 			// The first time the player ignores BUSTY counts as a warning. megatime is set to 1,
@@ -592,11 +595,11 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 				scenarios_reuse.clearphase();
 				if (scenarios_reuse.currentregion == "aus")
 				{
-					this.StartCoroutine_Auto(scenarios_reuse.textbox("Don\'t ignore your workmate while she\'s havin\' a cry.", 1, global::UnityEngine.Color.white, "She just wants to know you\'re listening."));
+					this.StartCoroutine(scenarios_reuse.textbox("Don\'t ignore your workmate while she\'s havin\' a cry.", 1, Color.white, "She just wants to know you\'re listening."));
 				}
 				else
 				{
-					this.StartCoroutine_Auto(scenarios_reuse.textbox("Please don\'t ignore your grieving coworker.", 1, global::UnityEngine.Color.white, "She just wants to know you\'re listening."));
+					this.StartCoroutine(scenarios_reuse.textbox("Please don\'t ignore your grieving coworker.", 1, Color.white, "She just wants to know you\'re listening."));
 				}
 			}
 			break;
@@ -673,7 +676,7 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 		case "19_goal":
 			// The slot is emptied before the timer so the look goal cannot fire again while BUSTY
 			// talks.
-			scenarios_reuse.addgoal(4, new global::Boo.Lang.Hash());
+			scenarios_reuse.addgoal(4, new Hash());
 			anims.gotoAndPlay(this.busty_mouth, "mad talk");
 			scenarios_reuse.timeforce(1000, 1);
 			break;
@@ -701,11 +704,11 @@ public class scenarios_funeral : global::UnityEngine.MonoBehaviour
 			scenarios_reuse.clearphase();
 			if (scenarios_reuse.currentregion == "aus")
 			{
-				this.StartCoroutine_Auto(scenarios_reuse.textbox("Well done, mate.\nYou didn\'t make a funeral worse.", 2, this.textcolor, global::System.String.Empty));
+				this.StartCoroutine(scenarios_reuse.textbox("Well done, mate.\nYou didn\'t make a funeral worse.", 2, this.textcolor, string.Empty));
 			}
 			else
 			{
-				this.StartCoroutine_Auto(scenarios_reuse.textbox("Congratulations.\nYou didn\'t make a funeral worse.", 2, this.textcolor, global::System.String.Empty));
+				this.StartCoroutine(scenarios_reuse.textbox("Congratulations.\nYou didn\'t make a funeral worse.", 2, this.textcolor, string.Empty));
 			}
 			// The happy main-menu mouth undoes the "mad" one set at the start of the scene.
 			anims.retainer().mainmenumouth = "happy";

@@ -37,7 +37,5 @@ namespace Boo.Lang.Runtime
 		}
 
 		public static object Coerce(object value, Type toType) => toType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, toType);
-
-		public static string op_Addition(string left, string right) => left + right;
 	}
 }

@@ -150,7 +150,6 @@ namespace UnityEngine
 			if (routine.MoveNext()) routines.Add(routine);
 			return new Coroutine();
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
 
 		internal void StepCoroutines()
 		{
