@@ -130,7 +130,4 @@ public class scenarios_mainmenu : MonoBehaviour
 			retain.awardachievement = string.Empty;
 		}
 	}
-	public virtual void Main ()
-	{
-	}
 }

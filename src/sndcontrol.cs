@@ -20,26 +20,22 @@ public class sndcontrol : UnityEngine.MonoBehaviour
         UnityEngine.GameObject asgo = null;
         // Clips are keyed by name, so two different clips with the same name share one source, and
         // it keeps playing whichever clip was stored first.
-        if (RuntimeServices.ToBool(sounds[((UnityEngine.Object) clip).name])) 
+        if (RuntimeServices.ToBool(sounds[clip.name])) 
         {
-            System.Object @__item_1 = sounds[((UnityEngine.Object) clip).name];
-            { 
-                if (!(@__item_1 is UnityEngine.GameObject)) @__item_1 = RuntimeServices.Coerce(@__item_1, typeof(UnityEngine.GameObject));
-                asgo = ((UnityEngine.GameObject) @__item_1);
-            }
+            asgo = (UnityEngine.GameObject) sounds[clip.name];
             src = asgo.GetComponent<UnityEngine.AudioSource>();
         }
         else
         {
-            asgo = new UnityEngine.GameObject(((UnityEngine.Object) clip).name);
-            sounds[((UnityEngine.Object) clip).name] = asgo;
+            asgo = new UnityEngine.GameObject(clip.name);
+            sounds[clip.name] = asgo;
             // The source is placed at the main camera's position as it stands now. It does not
             // follow the camera afterwards.
             asgo.transform.position = UnityEngine.Camera.main.transform.position;
-            src = ((UnityEngine.AudioSource) (asgo.AddComponent(typeof(UnityEngine.AudioSource))));
+            src = asgo.AddComponent<UnityEngine.AudioSource>();
             src.clip = clip;
             // The source outlives scene loads, so the table entry stays valid across scenes.
-            UnityEngine.Object.DontDestroyOnLoad(((UnityEngine.Object) asgo));
+            UnityEngine.Object.DontDestroyOnLoad(asgo);
         }
         // Stopping first makes a repeat call restart the clip from the beginning instead of
         // layering a second copy over it.
@@ -54,14 +50,10 @@ public class sndcontrol : UnityEngine.MonoBehaviour
         anims pf = this.GetComponent<anims>();
         Hash sounds = pf.retainer().snds;
         // A clip that has never been played has no entry, so there is nothing to stop.
-        if (!RuntimeServices.ToBool(sounds[((UnityEngine.Object) clip).name])) return;
-        System.Object @__item_2 = sounds[((UnityEngine.Object) clip).name];
-        { 
-            if (!(@__item_2 is UnityEngine.GameObject)) @__item_2 = RuntimeServices.Coerce(@__item_2, typeof(UnityEngine.GameObject));
-            UnityEngine.GameObject asgo = ((UnityEngine.GameObject) @__item_2);
-            UnityEngine.AudioSource src = asgo.GetComponent<UnityEngine.AudioSource>();
-            src.Stop();
-        }
+        if (!RuntimeServices.ToBool(sounds[clip.name])) return;
+        UnityEngine.GameObject asgo = (UnityEngine.GameObject) sounds[clip.name];
+        UnityEngine.AudioSource src = asgo.GetComponent<UnityEngine.AudioSource>();
+        src.Stop();
     }
     
     /// <summary>
@@ -72,19 +64,11 @@ public class sndcontrol : UnityEngine.MonoBehaviour
     {
         anims pf = this.GetComponent<anims>();
         Hash sounds = pf.retainer().snds;
-        
-        IEnumerator it = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(sounds);
-        while (it.MoveNext()) 
+        foreach (DictionaryEntry entry in sounds) 
         {
-            System.Collections.DictionaryEntry entry = ((System.Collections.DictionaryEntry) it.Current);
-            System.Object @__item_3 = entry.Value;
-            { 
-                if (!(@__item_3 is UnityEngine.GameObject)) @__item_3 = RuntimeServices.Coerce(@__item_3, typeof(UnityEngine.GameObject));
-                UnityEngine.GameObject asgo = ((UnityEngine.GameObject) @__item_3);
-                UnityScript.Lang.UnityRuntimeServices.Update(it, entry);
-                UnityEngine.AudioSource src = asgo.GetComponent<UnityEngine.AudioSource>();
-                src.Stop();
-            }
+            UnityEngine.GameObject asgo = (UnityEngine.GameObject) entry.Value;
+            UnityEngine.AudioSource src = asgo.GetComponent<UnityEngine.AudioSource>();
+            src.Stop();
         }
     }
     
@@ -97,8 +81,7 @@ public class sndcontrol : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void hoversnd(UnityEngine.GameObject go) 
     {
-        string __switch1 = ((UnityEngine.Object) go).name;
-        switch (__switch1) {
+        switch (go.name) {
             case "Textbox": 
             {
                 play(snd_bigbuttonselect, 100, 0);
@@ -110,9 +93,5 @@ public class sndcontrol : UnityEngine.MonoBehaviour
                 break;
             }
         }
-    }
-    
-    public virtual void Main() 
-    {
     }
 }

@@ -35,7 +35,5 @@ namespace Boo.Lang.Runtime
 			if (IsNumber(left) && IsNumber(right)) return Convert.ToDouble(left) == Convert.ToDouble(right);
 			return Equals(left, right);
 		}
-
-		public static object Coerce(object value, Type toType) => toType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, toType);
 	}
 }

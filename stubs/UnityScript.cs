@@ -18,13 +18,6 @@ namespace UnityScript.Lang
 		}
 	}
 
-	public static class UnityRuntimeServices
-	{
-		/// <summary>Walks a snapshot, so entries may be written while it runs.</summary>
-		public static IEnumerator GetEnumerator(object o) => o is IDictionary d ? new ArrayList(d).GetEnumerator() : ((IEnumerable)o).GetEnumerator();
-		public static void Update(IEnumerator it, object value) { }
-	}
-
 	public static class UnityBuiltins
 	{
 		public static int parseInt(string s) => (int)double.Parse(s, CultureInfo.InvariantCulture);
