@@ -23,13 +23,10 @@ public class scenarios_baby : MonoBehaviour
     bool canget1;
     bool canget2;  
   
-	public scenarios_baby() {
-	}
-
     public void Update()
     {
-        scenarios_reuse script_scenario_reuse = ((scenarios_reuse) ( GetComponent<scenarios_reuse>() ));
-        if ((script_scenario_reuse.levelphaser) != (null))
+        scenarios_reuse script_scenario_reuse = GetComponent<scenarios_reuse>();
+        if (script_scenario_reuse.levelphaser != null)
         {
             level(script_scenario_reuse.levelphaser);
             script_scenario_reuse.levelphaser = null;
@@ -40,30 +37,30 @@ public class scenarios_baby : MonoBehaviour
     {
         GameObject part = null;
         part = GameObject.Find("register/register_0001");
-        ((SpriteRenderer) (part.GetComponent<SpriteRenderer>())).enabled = frame == 1 ? true : false;
+        part.GetComponent<SpriteRenderer>().enabled = frame == 1 ? true : false;
         part = GameObject.Find("register/register_0002");
-        ((SpriteRenderer) (part.GetComponent<SpriteRenderer>())).enabled = frame == 2 ? true : false;
+        part.GetComponent<SpriteRenderer>().enabled = frame == 2 ? true : false;
 	
         part = GameObject.Find("register/register_0003");
-        ((SpriteRenderer) (part.GetComponent<SpriteRenderer>())).enabled = frame == 3 ? true : false;
+        part.GetComponent<SpriteRenderer>().enabled = frame == 3 ? true : false;
 
     }
 
     public void Start()
     {
-        eyesfollowmouse script_eyes = ((eyesfollowmouse) ( GetComponent<eyesfollowmouse>() ));
+        eyesfollowmouse script_eyes = GetComponent<eyesfollowmouse>();
         script_eyes.seteyelids(eyelidL, GameObject.Find("GUY/eyelidL/eyelid_white"), eyelidL_line);
-        script_eyes.eyelid(eyelidL, eyelidL_line, (float) 0);
-        script_eyes.eyelid(eyelidR, eyelidR_line, (float) 0);
+        script_eyes.eyelid(eyelidL, eyelidL_line, 0);
+        script_eyes.eyelid(eyelidR, eyelidR_line, 0);
     }
 
     public void level(string phase)
     {
-        scenarios_reuse script_scenario_reuse = ((scenarios_reuse) ( GetComponent<scenarios_reuse>() ));
-        sndcontrol script_sfx = ((sndcontrol) ( GetComponent<sndcontrol>() ));
-        anims script_anims = ((anims) ( GetComponent<anims>() ));
-        eyesfollowmouse script_eyes = ((eyesfollowmouse) ( GetComponent<eyesfollowmouse>() ));
-        GameObject anim = null;
+        scenarios_reuse script_scenario_reuse = GetComponent<scenarios_reuse>();
+        sndcontrol script_sfx = GetComponent<sndcontrol>();
+        anims script_anims = GetComponent<anims>();
+        eyesfollowmouse script_eyes = GetComponent<eyesfollowmouse>();
+        GameObject plate = null;
         // Before phase "1" has stored goal 4, the lid speed falls back to 64; afterwards it is
         // read back from goal 4 so "speedup" reductions carry into later resumes.
         var eyespd = cangetlid ? script_scenario_reuse.getgoalint( 4 , "spd" ) : 64;
@@ -74,13 +71,13 @@ public class scenarios_baby : MonoBehaviour
                 script_sfx.play(bgaud, 100, 0);
                 registeron(1);
                 script_eyes.npc_botheyes("cashier,mc_15_1,mc_15_1");
-                anim = GameObject.Find("CASHIER/plate");
-                ((SpriteRenderer) (anim.GetComponent<SpriteRenderer>())).enabled = script_scenario_reuse.currentregion == "jpn" ? false : true;
-                anim = GameObject.Find("CASHIER/plate breasts");
-                ((SpriteRenderer) (anim.GetComponent<SpriteRenderer>())).enabled = script_scenario_reuse.currentregion == "jpn" ? true : false;
+                plate = GameObject.Find("CASHIER/plate");
+                plate.GetComponent<SpriteRenderer>().enabled = script_scenario_reuse.currentregion == "jpn" ? false : true;
+                plate = GameObject.Find("CASHIER/plate breasts");
+                plate.GetComponent<SpriteRenderer>().enabled = script_scenario_reuse.currentregion == "jpn" ? true : false;
                 script_anims.gotoAndPlay(cashier_mouth, "basic");
-                script_eyes.eyelid(eyelidL, eyelidL_line, (float) 0.2); 
-                script_eyes.eyelid(eyelidR, eyelidR_line, (float) 0.2);
+                script_eyes.eyelid(eyelidL, eyelidL_line, 0.2f); 
+                script_eyes.eyelid(eyelidR, eyelidR_line, 0.2f);
                 script_anims.gotoAndPlay(guy_mouth, "basic");
                 script_scenario_reuse.levelphase = "1";
                 if (script_scenario_reuse.currentregion == "aus")
@@ -95,8 +92,8 @@ public class scenarios_baby : MonoBehaviour
         case "1":
                 // Duration scales with eyespd: at the default 64 the lids take 80 * 64 = 5120 to
                 // close fully, and each "speedup" drop of 2 shortens it by 160.
-                script_eyes.eyelidanim(eyelidL, eyelidL_line, "in", (int) (80 * eyespd), (float) 1);
-                script_eyes.eyelidanim(eyelidR, eyelidR_line, "in", (int) (80 * eyespd), (float) 1);
+                script_eyes.eyelidanim(eyelidL, eyelidL_line, "in", 80 * eyespd, 1);
+                script_eyes.eyelidanim(eyelidR, eyelidR_line, "in", 80 * eyespd, 1);
 			
                 script_scenario_reuse.cleargoals();
                 canget1 = true;
@@ -148,13 +145,13 @@ public class scenarios_baby : MonoBehaviour
                 {
                     // Each completed stare reopens the left lid by 0.08 of its scale, so a lid at
                     // 1 needs about 13 stares to reach 0.
-                    script_eyes.eyelidanim(eyelidL, eyelidL_line, "out", 800, (float) (eyelidL.transform.localScale.y - 0.08f));
+                    script_eyes.eyelidanim(eyelidL, eyelidL_line, "out", 800, eyelidL.transform.localScale.y - 0.08f);
                     // Replacing slot 1 with a "look" goal pauses further slowing until it runs out
                     // and fires "resumeleft".
                     script_scenario_reuse.addgoal(1, new Hash {{"type", "look"}, {"gaze", "and"}, {"time", 900}, {"prog", 0}, {"goal", "resumeleft"}, {"phaseless", 1}});
                     // Slowing one eye re-arms the other eye's goal if it had been dropped at full
                     // closure, so the player can alternate eyes.
-                    if (!(canget2))
+                    if (!canget2)
                     {
                         canget2 = true;
                         script_scenario_reuse.addgoal(2, new Hash {{"type", "stare"}, {"gaze", "right"}, {"time", 800}, {"otime", 800}, {"prog", 0}, {"goal", "slowright"}, {"phaseless", 1}, {"eye", "eyeR"}});
@@ -177,9 +174,9 @@ public class scenarios_baby : MonoBehaviour
                 }
                 else
                 {
-                    script_eyes.eyelidanim(eyelidR, eyelidR_line, "out", 800, (float) (eyelidR.transform.localScale.y - 0.08f));
+                    script_eyes.eyelidanim(eyelidR, eyelidR_line, "out", 800, eyelidR.transform.localScale.y - 0.08f);
                     script_scenario_reuse.addgoal(2, new Hash {{"type", "look"}, {"gaze", "and"}, {"time", 900}, {"prog", 0}, {"goal", "resumeright"}, {"phaseless", 1}});
-                    if (!(canget1))
+                    if (!canget1)
                     {
                         canget1 = true;
                         script_scenario_reuse.addgoal(1, new Hash {{"type", "stare"}, {"gaze", "left"}, {"time", 800}, {"otime", 800}, {"prog", 0}, {"goal", "slowleft"}, {"phaseless", 1}, {"eye", "eyeL"}});

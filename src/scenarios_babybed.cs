@@ -30,13 +30,10 @@ public class scenarios_babybed : MonoBehaviour
     bool canget1;
     bool canget2;
 
-	public scenarios_babybed() {
-	}
-
     public void Update()
     {
-        scenarios_reuse script_scenario_reuse = ((scenarios_reuse) ( GetComponent<scenarios_reuse>() ));
-        if ((script_scenario_reuse.levelphaser) != (null))
+        scenarios_reuse script_scenario_reuse = GetComponent<scenarios_reuse>();
+        if (script_scenario_reuse.levelphaser != null)
         {
             level(script_scenario_reuse.levelphaser);
             script_scenario_reuse.levelphaser = null;
@@ -47,17 +44,17 @@ public class scenarios_babybed : MonoBehaviour
     {
         GameObject part = null;
         part = GameObject.Find("register/register_0001");
-        ((SpriteRenderer) (part.GetComponent<SpriteRenderer>())).enabled = frame == 1 ? true : false;
+        part.GetComponent<SpriteRenderer>().enabled = frame == 1 ? true : false;
         part = GameObject.Find("register/register_0002");
-        ((SpriteRenderer) (part.GetComponent<SpriteRenderer>())).enabled = frame == 2 ? true : false;
+        part.GetComponent<SpriteRenderer>().enabled = frame == 2 ? true : false;
         part = GameObject.Find("register/register_0003");
-        ((SpriteRenderer) (part.GetComponent<SpriteRenderer>())).enabled = frame == 3 ? true : false;
+        part.GetComponent<SpriteRenderer>().enabled = frame == 3 ? true : false;
 
     }
 
     public void Start()
     {
-        eyesfollowmouse script_eyes = ((eyesfollowmouse) ( GetComponent<eyesfollowmouse>() ));
+        eyesfollowmouse script_eyes = GetComponent<eyesfollowmouse>();
         script_eyes.seteyelids(eyelidL, GameObject.Find("BABY/eyelidL/eyelid_white"), eyelidL_line);
         // Maps current eye speed onto a lid scale from 0 to 0.5: with min 2, max 6 and speed 4,
         // (4-2)/(6-2)*50/100 = 0.25. Equal min and max would divide by zero.
@@ -68,11 +65,11 @@ public class scenarios_babybed : MonoBehaviour
 
     public void level(string phase)
     {
-        scenarios_reuse script_scenario_reuse = ((scenarios_reuse) ( GetComponent<scenarios_reuse>() ));
-        sndcontrol script_sfx = ((sndcontrol) ( GetComponent<sndcontrol>() ));
-        anims script_anims = ((anims) ( GetComponent<anims>() ));
-        eyesfollowmouse script_eyes = ((eyesfollowmouse) ( GetComponent<eyesfollowmouse>() ));
-        Hashtable tempvar = default(Hashtable);
+        scenarios_reuse script_scenario_reuse = GetComponent<scenarios_reuse>();
+        sndcontrol script_sfx = GetComponent<sndcontrol>();
+        anims script_anims = GetComponent<anims>();
+        eyesfollowmouse script_eyes = GetComponent<eyesfollowmouse>();
+        Hashtable tempvar = null;
         float a = 0;
         switch (phase)
         {

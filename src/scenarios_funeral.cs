@@ -24,10 +24,6 @@ public class scenarios_funeral : MonoBehaviour
 	
 	private int goalcompleting;
 	
-	public scenarios_funeral()
-	{
-	}
-	
 	/// <summary>
 	/// Builds a goal table from alternating key, value arguments, so ("type", "look", "time", 3500)
 	/// gives type→look and time→3500. An odd final argument has no partner and is dropped.
