@@ -317,7 +317,7 @@ public class eyesfollowmouse : MonoBehaviour
          {
             continue;
          }
-         if (((Collider2D)candidate.GetComponent(typeof(Collider2D))).OverlapPoint(point))
+         if (candidate.GetComponent<Collider2D>().OverlapPoint(point))
          {
             if (topZ != 0f && topZ <= candidate.transform.position.z)
             {

@@ -25,7 +25,7 @@ public class scenarios_work : MonoBehaviour
 	{
 		// The component lookups run on every frame. Each phase name left in levelphaser is handled
 		// once and then cleared, so a phase is not run again on the next frame.
-		scenarios_reuse reuse = (scenarios_reuse) GetComponent(typeof(scenarios_reuse));
+		scenarios_reuse reuse = GetComponent<scenarios_reuse>();
 		if (reuse.levelphaser != null) {
 			this.level(reuse.levelphaser);
 			reuse.levelphaser = null;
@@ -33,9 +33,9 @@ public class scenarios_work : MonoBehaviour
 	}
 
 	public virtual void watercoolerglug(){
-		anims anim = (anims) GetComponent(typeof(anims));
+		anims anim = GetComponent<anims>();
 		anim.gotoAndPlay(bubbles, "glug");
-		sndcontrol cnt = (sndcontrol) GetComponent(typeof(sndcontrol));
+		sndcontrol cnt = GetComponent<sndcontrol>();
 		// The int overload of Random.Range excludes the maximum, so this yields 0 or 1 and Floor
 		// changes nothing. 0 plays glug1 and 1 plays glug0, each about half the time.
 		cnt.play((Mathf.Floor(Random.Range(0, 2)) == 0) ? this.snd_glug1 : this.snd_glug0, 100, 0);
@@ -49,11 +49,11 @@ public class scenarios_work : MonoBehaviour
 	/// or "slapmc".
 	/// </summary>
 	public virtual void  level (string phase){
-		scenarios_reuse sce = (scenarios_reuse) GetComponent(typeof(scenarios_reuse));
-		sndcontrol cnt = (sndcontrol) GetComponent(typeof(sndcontrol));
+		scenarios_reuse sce = GetComponent<scenarios_reuse>();
+		sndcontrol cnt = GetComponent<sndcontrol>();
 
-		anims anim = (anims) GetComponent(typeof(anims));
-		eyesfollowmouse eyes = (eyesfollowmouse) GetComponent(typeof(eyesfollowmouse));
+		anims anim = GetComponent<anims>();
+		eyesfollowmouse eyes = GetComponent<eyesfollowmouse>();
 		GameObject plate = null;
 
 		switch (phase)
@@ -77,13 +77,13 @@ public class scenarios_work : MonoBehaviour
 				// plateRenderer is declared in this case but used by later start cases. C# gives a
 				// switch block one shared scope, so this declaration must stay here or those cases
 				// stop compiling.
-				SpriteRenderer plateRenderer = (SpriteRenderer) plate.GetComponent(typeof(SpriteRenderer));
+				SpriteRenderer plateRenderer = plate.GetComponent<SpriteRenderer>();
 				// Exactly one of the two plate sprites is visible. The "jpn" region shows the
 				// "plate breasts" variant and every other region shows the plain plate. The later
 				// start cases repeat this toggle because each one starts a newly loaded scene.
 				plateRenderer.enabled = sce.currentregion != "jpn";
 				plate = GameObject.Find("BUSTY/plate breasts");
-				plateRenderer = (SpriteRenderer) plate.GetComponent(typeof(SpriteRenderer));
+				plateRenderer = plate.GetComponent<SpriteRenderer>();
 				plateRenderer.enabled = sce.currentregion == "jpn";
 	
 				anim.gotoAndPlay(busty_mouth, "basic");
@@ -440,11 +440,11 @@ public class scenarios_work : MonoBehaviour
 				eyes.npc_botheyes("bro,busty_15_1,busty_15_1");
 
 				plate = GameObject.Find("BUSTY/plate");
-				plateRenderer = (SpriteRenderer) plate.GetComponent(typeof(SpriteRenderer));
+				plateRenderer = plate.GetComponent<SpriteRenderer>();
 				plateRenderer.enabled = sce.currentregion != "jpn";
 
 				plate = GameObject.Find("BUSTY/plate breasts");
-				plateRenderer = (SpriteRenderer) plate.GetComponent(typeof(SpriteRenderer));
+				plateRenderer = plate.GetComponent<SpriteRenderer>();
 				plateRenderer.enabled = sce.currentregion == "jpn";
 
 				anim.gotoAndPlay(busty_mouth, "happy");
@@ -644,11 +644,11 @@ public class scenarios_work : MonoBehaviour
 				anim.gotoAndPlay(bro_mouth, "happy");
 				eyes.npc_botheyes("bro,busty_15_1,busty_15_1");
 				plate = GameObject.Find("BUSTY/plate");
-				plateRenderer = (SpriteRenderer) plate.GetComponent(typeof(SpriteRenderer));
+				plateRenderer = plate.GetComponent<SpriteRenderer>();
 				plateRenderer.enabled = sce.currentregion != "jpn";
 
 				plate = GameObject.Find("BUSTY/plate breasts");
-				plateRenderer = (SpriteRenderer) plate.GetComponent(typeof(SpriteRenderer));
+				plateRenderer = plate.GetComponent<SpriteRenderer>();
 				plateRenderer.enabled = sce.currentregion == "jpn";
 
 				anim.gotoAndPlay(busty_mouth, "happy");
@@ -806,11 +806,11 @@ public class scenarios_work : MonoBehaviour
 				eyes.npc_botheyes("bro,boss_15_1,boss_15_1");
 
 				plate = GameObject.Find("BUSTY/plate");
-				plateRenderer = (SpriteRenderer) plate.GetComponent(typeof(SpriteRenderer));
+				plateRenderer = plate.GetComponent<SpriteRenderer>();
 				plateRenderer.enabled = sce.currentregion != "jpn";
 
 				plate = GameObject.Find("BUSTY/plate breasts");
-				plateRenderer = (SpriteRenderer) plate.GetComponent(typeof(SpriteRenderer));
+				plateRenderer = plate.GetComponent<SpriteRenderer>();
 				plateRenderer.enabled = sce.currentregion == "jpn";
 
 				anim.gotoAndPlay(busty_mouth, "mad2");
@@ -832,11 +832,11 @@ public class scenarios_work : MonoBehaviour
 				anim.gotoAndPlay(bro_mouth, "basic");
 				eyes.npc_botheyes("bro,boss_15_1,boss_15_1");
 				plate = GameObject.Find("BUSTY/plate");
-				plateRenderer = (SpriteRenderer) plate.GetComponent(typeof(SpriteRenderer));
+				plateRenderer = plate.GetComponent<SpriteRenderer>();
 				plateRenderer.enabled = sce.currentregion != "jpn";
 
 				plate = GameObject.Find("BUSTY/plate breasts");
-				plateRenderer = (SpriteRenderer) plate.GetComponent(typeof(SpriteRenderer));
+				plateRenderer = plate.GetComponent<SpriteRenderer>();
 				plateRenderer.enabled = sce.currentregion == "jpn";
 
 				anim.gotoAndPlay(busty_mouth, "mad talk");
