@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using Boo.Lang;
 using Boo.Lang.Runtime;
 using UnityEngine;
@@ -143,23 +142,23 @@ public class eyesfollowmouse : MonoBehaviour
    /// </summary>
    public virtual System.Single ComputePercent(System.Single startTime, System.Single endTime, System.String tween)
    {
-      System.Single num = Time.time;
-      System.Single num2 = ((num < endTime) ? num : endTime);
-      System.Single num3 = (num2 - startTime) / (endTime - startTime);
+      System.Single now = Time.time;
+      System.Single clamped = ((now < endTime) ? now : endTime);
+      System.Single percent = (clamped - startTime) / (endTime - startTime);
       if (tween == "in")
       {
-         num3 = acceleration(num3);
+         percent = acceleration(percent);
       }
       else if (tween == "out")
       {
-         num3 = deceleration(num3);
+         percent = deceleration(percent);
       }
       else if (tween == "smooth")
       {
-         num3 = smoothstep(num3);
+         percent = smoothstep(percent);
       }
       // Abs hides a negative linear value when Time.time is before startTime.
-      return Mathf.Abs(num3);
+      return Mathf.Abs(percent);
    }
 
    public virtual System.Single deceleration(System.Single perc)
@@ -192,11 +191,11 @@ public class eyesfollowmouse : MonoBehaviour
       vector = Vector3.ClampMagnitude(vector, dist / 28f);
       // Keeps the eye's own depth so only x and y move.
       vector.z = go.transform.localPosition.z;
-      ((Hashtable)animsp)[index + "_posend"] = vector;
-      ((Hashtable)animsp)[index + "_posstart"] = go.transform.localPosition;
+      animsp[index + "_posend"] = vector;
+      animsp[index + "_posstart"] = go.transform.localPosition;
       System.Single now = Time.time;
-      ((Hashtable)animsp)[index + "_timestart"] = now;
-      ((Hashtable)animsp)[index + "_timeend"] = now + floater(ms / 1000f);
+      animsp[index + "_timestart"] = now;
+      animsp[index + "_timeend"] = now + floater(ms / 1000f);
    }
 
    public virtual void Update()
@@ -235,7 +234,7 @@ public class eyesfollowmouse : MonoBehaviour
    /// </summary>
    public virtual void mousemoveupdate()
    {
-      System.Single num = Time.time;
+      System.Single now = Time.time;
       Vector3 vector = default(Vector3);
       for (System.Int32 i = 0; i < mouseeyes.Length; i++)
       {
@@ -245,19 +244,19 @@ public class eyesfollowmouse : MonoBehaviour
          {
             vector = -vector;
          }
-         ((Hashtable)animsp)[i + "_posend"] = Vector3.ClampMagnitude(vector, eyesmax[i]);
-         ((Hashtable)animsp)[i + "_posstart"] = mouseeyes[i].transform.localPosition;
-         ((Hashtable)animsp)[i + "_timestart"] = num - 0.01f;
-         ((Hashtable)animsp)[i + "_timeend"] = ((!Convert.ToBoolean(((Hashtable)animsp)[i + "_timeend"])) ? num : (num + eyespd[i]));
+         animsp[i + "_posend"] = Vector3.ClampMagnitude(vector, eyesmax[i]);
+         animsp[i + "_posstart"] = mouseeyes[i].transform.localPosition;
+         animsp[i + "_timestart"] = now - 0.01f;
+         animsp[i + "_timeend"] = ((!Convert.ToBoolean(animsp[i + "_timeend"])) ? now : (now + eyespd[i]));
       }
    }
 
    public virtual void addeye(System.Int32 i)
    {
-      GameObject gameObject = mouseeyes[i];
-      ((Hashtable)mouseeyesp)[i + "_center"] = gameObject.transform.parent.gameObject;
+      GameObject eye = mouseeyes[i];
+      mouseeyesp[i + "_center"] = eye.transform.parent.gameObject;
       // Mouse eyes share slot numbers with anims, so anims[i] is overwritten.
-      anims[i] = gameObject;
+      anims[i] = eye;
    }
 
    /// <summary>
@@ -273,8 +272,8 @@ public class eyesfollowmouse : MonoBehaviour
          }
          else
          {
-            GameObject gameObject = anims[i];
-            ((Hashtable)animsp)[pather(gameObject.transform)] = i;
+            GameObject anim = anims[i];
+            animsp[pather(anim.transform)] = i;
          }
       }
    }
@@ -284,20 +283,20 @@ public class eyesfollowmouse : MonoBehaviour
    /// </summary>
    public virtual System.String pather(Transform tran)
    {
-      System.String text = tran.name;
+      System.String path = tran.name;
       while (tran.parent != null)
       {
          tran = tran.parent;
-         text = tran.name + "/" + text;
+         path = tran.name + "/" + path;
       }
-      return text;
+      return path;
    }
 
    public virtual void hittestviews()
    {
-      GameObject gameObject = shapeflag(views);
-      scenarios_reuse component = GetComponent<scenarios_reuse>();
-      component.changegaze(gameObject ? gameObject.name : "none");
+      GameObject view = shapeflag(views);
+      scenarios_reuse reuse = GetComponent<scenarios_reuse>();
+      reuse.changegaze(view ? view.name : "none");
    }
 
    /// <summary>
@@ -336,8 +335,8 @@ public class eyesfollowmouse : MonoBehaviour
    /// </summary>
    public virtual void visioncone()
    {
-      scenarios_reuse component = GetComponent<scenarios_reuse>();
-      component.currenthits = new Hash();
+      scenarios_reuse reuse = GetComponent<scenarios_reuse>();
+      reuse.currenthits = new Hash();
       Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
       Vector2 mousePoint = ray.origin;
       foreach (GameObject origin in origins)
@@ -346,12 +345,12 @@ public class eyesfollowmouse : MonoBehaviour
          RaycastHit2D[] hits = Physics2D.RaycastAll(start, mousePoint - start, 20f, circles.value);
          foreach (RaycastHit2D hit in hits)
          {
-            component.currenthits[origin.name + "_" + hit.collider.name] = 1;
+            reuse.currenthits[origin.name + "_" + hit.collider.name] = 1;
          }
          hits = Physics2D.RaycastAll(start, start - mousePoint, 20f, circles.value);
          foreach (RaycastHit2D hit in hits)
          {
-            component.currenthits[origin.name + "_" + hit.collider.name + "_invert"] = 1;
+            reuse.currenthits[origin.name + "_" + hit.collider.name + "_invert"] = 1;
          }
       }
    }
@@ -362,15 +361,15 @@ public class eyesfollowmouse : MonoBehaviour
    /// </summary>
    public virtual void npc_botheyes(System.String txt)
    {
-      System.String[] array = txt.Split(new Char[1] { ',' });
-      System.String text = stringer(array[0]).ToUpper();
-      if (array[1] != string.Empty)
+      System.String[] parts = txt.Split(new Char[1] { ',' });
+      System.String npc = stringer(parts[0]).ToUpper();
+      if (parts[1] != string.Empty)
       {
-         npc_eyes(text + "/eyeL", array[1]);
+         npc_eyes(npc + "/eyeL", parts[1]);
       }
-      if (array[2] != string.Empty)
+      if (parts[2] != string.Empty)
       {
-         npc_eyes(text + "/eyeR", array[2]);
+         npc_eyes(npc + "/eyeR", parts[2]);
       }
    }
 
@@ -380,14 +379,14 @@ public class eyesfollowmouse : MonoBehaviour
    /// </summary>
    public virtual void npc_eyes(System.String gofind, System.String dir)
    {
-      String[] array = dir.Split(new Char[1] { '_' });
-      String current = array[0] + "_" + array[1];
+      String[] parts = dir.Split(new Char[1] { '_' });
+      String current = parts[0] + "_" + parts[1];
       if (object.Equals(current, npceyeanim[gofind]))
       {
          return;
       }
-      ((Hashtable)npceyeanim)[gofind] = current;
-      addanim(GameObject.Find(gofind + "/eye"), GameObject.Find(gofind), GameObject.Find("lookat/" + array[0]), UnityBuiltins.parseInt(array[2]), UnityBuiltins.parseFloat(array[1]));
+      npceyeanim[gofind] = current;
+      addanim(GameObject.Find(gofind + "/eye"), GameObject.Find(gofind), GameObject.Find("lookat/" + parts[0]), UnityBuiltins.parseInt(parts[2]), UnityBuiltins.parseFloat(parts[1]));
    }
 
    public virtual void seteyelids(GameObject eyelid, GameObject eyelidwhite, GameObject eyeline)
@@ -412,9 +411,9 @@ public class eyesfollowmouse : MonoBehaviour
       eyelid.transform.localScale = localScale;
       // A negative scale uses the flipped eyelid's metrics. The line moves down by scl times the
       // white's height.
-      System.Single num = ((!(scl >= 0f)) ? (eyelidstart_flip - scl * eyelidmaxh_flip) : (eyelidstart - scl * eyelidmaxh));
+      System.Single lineY = ((!(scl >= 0f)) ? (eyelidstart_flip - scl * eyelidmaxh_flip) : (eyelidstart - scl * eyelidmaxh));
       Vector3 localPosition = eyeline.transform.localPosition;
-      localPosition.y = num;
+      localPosition.y = lineY;
       eyeline.transform.localPosition = localPosition;
    }
 
@@ -425,12 +424,12 @@ public class eyesfollowmouse : MonoBehaviour
    {
       int index = inter(Convert.ToInt32(animsp[pather(eyelid.transform)]));
       System.Single now = Time.time;
-      ((Hashtable)animsp)[index + "_eyeline"] = eyeline;
-      ((Hashtable)animsp)[index + "_timestart"] = now;
-      ((Hashtable)animsp)[index + "_timeend"] = now + floater(ms / 1000f);
-      ((Hashtable)animsp)[index + "_tween"] = tween;
-      ((Hashtable)animsp)[index + "_sclstart"] = eyelid.transform.localScale.y;
-      ((Hashtable)animsp)[index + "_sclend"] = scl;
+      animsp[index + "_eyeline"] = eyeline;
+      animsp[index + "_timestart"] = now;
+      animsp[index + "_timeend"] = now + floater(ms / 1000f);
+      animsp[index + "_tween"] = tween;
+      animsp[index + "_sclstart"] = eyelid.transform.localScale.y;
+      animsp[index + "_sclend"] = scl;
    }
 
    /// <summary>
