@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using Boo.Lang;
 using UnityEngine;
 
@@ -22,22 +21,22 @@ public class getsaves : MonoBehaviour
       System.String rgn = PlayerPrefs.GetString("Region");
       if (rgn == "jpn")
       {
-         ((Hashtable)regionFlags)["cleavage"] = 1;
-         ((Hashtable)regionFlags)["censorface"] = 1;
+         regionFlags["cleavage"] = 1;
+         regionFlags["censorface"] = 1;
       }
       else if (rgn == "cn")
       {
-         ((Hashtable)regionFlags)["censorf"] = 1;
-         ((Hashtable)regionFlags)["censorm"] = 1;
+         regionFlags["censorf"] = 1;
+         regionFlags["censorm"] = 1;
       }
       else if (rgn == "usa")
       {
-         ((Hashtable)regionFlags)["censorf"] = 1;
+         regionFlags["censorf"] = 1;
       }
       else if (rgn == "aus")
       {
-         ((Hashtable)regionFlags)["censorm"] = 1;
-         ((Hashtable)regionFlags)["bogan"] = 1;
+         regionFlags["censorm"] = 1;
+         regionFlags["bogan"] = 1;
       }
    }
 
@@ -46,9 +45,9 @@ public class getsaves : MonoBehaviour
    /// </summary>
    public virtual void saveprogress(System.Int32 lvl)
    {
-      System.Int32[] array = PlayerPrefsX.GetIntArray("Levels");
-      array[lvl] = 0;
-      PlayerPrefsX.SetIntArray("Levels", array);
+      System.Int32[] levels = PlayerPrefsX.GetIntArray("Levels");
+      levels[lvl] = 0;
+      PlayerPrefsX.SetIntArray("Levels", levels);
       PlayerPrefs.Save();
    }
 }

@@ -42,12 +42,11 @@ public class keylogger : MonoBehaviour
    public virtual void updatekeylog()
    {
       keylog = keylog + "" + Input.inputString;
-      System.String[] array = testing;
-      foreach (System.String text in array)
+      foreach (System.String word in testing)
       {
-         if (keylogcheck(text) > 0)
+         if (keylogcheck(word) > 0)
          {
-            keylogresult(text);
+            keylogresult(word);
          }
       }
    }
@@ -77,8 +76,8 @@ public class keylogger : MonoBehaviour
    /// </summary>
    public virtual void keylogresult(System.String txt)
    {
-      GameObject gameObject = null;
-      anims component = GetComponent<anims>();
+      GameObject obj = null;
+      anims anim = GetComponent<anims>();
       if (txt == "wortheverypenny")
       {
          Steamworks.SteamUserStats.SetAchievement("pay2win");
@@ -86,51 +85,51 @@ public class keylogger : MonoBehaviour
       }
       else if (txt == "trainer" || txt == "resetsave" || txt == "password123")
       {
-         scenarios_mainmenu component2 = GetComponent<scenarios_mainmenu>();
+         scenarios_mainmenu menu = GetComponent<scenarios_mainmenu>();
          if (txt == "trainer")
          {
             // The prog array is assumed to hold 12 entries, so index 11 is the last.
-            component2.prog[11] = 0;
+            menu.prog[11] = 0;
          }
          else if (txt == "resetsave")
          {
             // The reset layout is three 0s, eight 1s, then a final 2.
-            component2.prog = new Int32[12] { 0, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 2 };
+            menu.prog = new Int32[12] { 0, 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 2 };
          }
          else
          {
-            component2.prog = new Int32[12];
+            menu.prog = new Int32[12];
          }
          // Saved immediately so the change survives a crash or quit.
-         PlayerPrefsX.SetIntArray("Levels", component2.prog);
+         PlayerPrefsX.SetIntArray("Levels", menu.prog);
          PlayerPrefs.Save();
          if (txt == "trainer")
          {
-            component2.dressmc("_leper");
+            menu.dressmc("_leper");
          }
          else
          {
-            component2.regionorder();
+            menu.regionorder();
          }
       }
       else if (txt == "tender")
       {
-         eyesfollowmouse component3 = GetComponent<eyesfollowmouse>();
-         gameObject = component3.shapeflag(tenders);
-         if ((bool)gameObject)
+         eyesfollowmouse eyes = GetComponent<eyesfollowmouse>();
+         obj = eyes.shapeflag(tenders);
+         if (obj)
          {
             // The scene name comes from the lowercased name of the object under the mouse.
-            Application.LoadLevel("sex_" + gameObject.name.ToLower());
+            Application.LoadLevel("sex_" + obj.name.ToLower());
          }
       }
       else if (txt == "f")
       {
-         gameObject = GameObject.Find("pressf/pressf_bg");
-         gameObject.GetComponent<SpriteRenderer>().enabled = true;
-         gameObject = GameObject.Find("pressf/pressf_shadow");
-         gameObject.GetComponent<SpriteRenderer>().enabled = true;
-         gameObject = GameObject.Find("pressf/pressf_hand");
-         gameObject.GetComponent<SpriteRenderer>().enabled = true;
+         obj = GameObject.Find("pressf/pressf_bg");
+         obj.GetComponent<SpriteRenderer>().enabled = true;
+         obj = GameObject.Find("pressf/pressf_shadow");
+         obj.GetComponent<SpriteRenderer>().enabled = true;
+         obj = GameObject.Find("pressf/pressf_hand");
+         obj.GetComponent<SpriteRenderer>().enabled = true;
          lastkey = "f";
          // Both key codes are set to F so either check in Update matches.
          lastkeycode = KeyCode.F;
@@ -138,24 +137,24 @@ public class keylogger : MonoBehaviour
       }
       else if (txt == "1")
       {
-         gameObject = GameObject.Find("LEPER/mouth");
-         component.gotoAndPlay(gameObject, "basic talk");
+         obj = GameObject.Find("LEPER/mouth");
+         anim.gotoAndPlay(obj, "basic talk");
          lastkey = "1";
          lastkeycode = KeyCode.Keypad1;
          lastkeycode2 = KeyCode.Alpha1;
       }
       else if (txt == "2")
       {
-         gameObject = GameObject.Find("LEPER/mouth");
-         component.gotoAndPlay(gameObject, "happy talk");
+         obj = GameObject.Find("LEPER/mouth");
+         anim.gotoAndPlay(obj, "happy talk");
          lastkey = "2";
          lastkeycode = KeyCode.Keypad2;
          lastkeycode2 = KeyCode.Alpha2;
       }
       else if (txt == "3")
       {
-         gameObject = GameObject.Find("LEPER/mouth");
-         component.gotoAndPlay(gameObject, "mad talk");
+         obj = GameObject.Find("LEPER/mouth");
+         anim.gotoAndPlay(obj, "mad talk");
          lastkey = "3";
          lastkeycode = KeyCode.Keypad3;
          lastkeycode2 = KeyCode.Alpha3;
@@ -167,31 +166,31 @@ public class keylogger : MonoBehaviour
    /// </summary>
    public virtual void keyreleaser()
    {
-      GameObject gameObject = null;
-      anims component = GetComponent<anims>();
+      GameObject obj = null;
+      anims anim = GetComponent<anims>();
       if (lastkey == "f")
       {
-         gameObject = GameObject.Find("pressf/pressf_bg");
-         gameObject.GetComponent<SpriteRenderer>().enabled = false;
-         gameObject = GameObject.Find("pressf/pressf_shadow");
-         gameObject.GetComponent<SpriteRenderer>().enabled = false;
-         gameObject = GameObject.Find("pressf/pressf_hand");
-         gameObject.GetComponent<SpriteRenderer>().enabled = false;
+         obj = GameObject.Find("pressf/pressf_bg");
+         obj.GetComponent<SpriteRenderer>().enabled = false;
+         obj = GameObject.Find("pressf/pressf_shadow");
+         obj.GetComponent<SpriteRenderer>().enabled = false;
+         obj = GameObject.Find("pressf/pressf_hand");
+         obj.GetComponent<SpriteRenderer>().enabled = false;
       }
       else if (lastkey == "1")
       {
-         gameObject = GameObject.Find("LEPER/mouth");
-         component.gotoAndPlay(gameObject, "basic");
+         obj = GameObject.Find("LEPER/mouth");
+         anim.gotoAndPlay(obj, "basic");
       }
       else if (lastkey == "2")
       {
-         gameObject = GameObject.Find("LEPER/mouth");
-         component.gotoAndPlay(gameObject, "happy");
+         obj = GameObject.Find("LEPER/mouth");
+         anim.gotoAndPlay(obj, "happy");
       }
       else if (lastkey == "3")
       {
-         gameObject = GameObject.Find("LEPER/mouth");
-         component.gotoAndPlay(gameObject, "mad");
+         obj = GameObject.Find("LEPER/mouth");
+         anim.gotoAndPlay(obj, "mad");
       }
       lastkeycode = KeyCode.None;
       lastkeycode2 = KeyCode.None;

@@ -36,9 +36,9 @@ public class mouth : MonoBehaviour
    /// </summary>
    public virtual void talky(AudioClip snd1, AudioClip snd2)
    {
-      System.Int32 num = 40 + (UnityEngine.Random.Range(0, 10) + 1) * 3;
+      System.Int32 vol = 40 + (UnityEngine.Random.Range(0, 10) + 1) * 3;
       AudioClip clip = ((UnityEngine.Random.Range(0, 2) != 0) ? snd1 : snd2);
-      sndcontrol component = GameObject.Find("scripts").GetComponent<sndcontrol>();
-      component.play(clip, num, 0);
+      sndcontrol snd = GameObject.Find("scripts").GetComponent<sndcontrol>();
+      snd.play(clip, vol, 0);
    }
 }
