@@ -71,13 +71,13 @@ public class scenarios_mainmenu : MonoBehaviour
 		if (Application.loadedLevelName != "mainmenu_nude") return;
 		GameObject regioncensor2 = null;
 		regioncensor2 = GameObject.Find("GUY/plate face censor");
-		regioncensor2.GetComponent<SpriteRenderer>().enabled = ((currentregion == "jpn")? 1 : 0) != 0;
+		regioncensor2.GetComponent<SpriteRenderer>().enabled = currentregion == "jpn";
 		regioncensor2 = GameObject.Find("GUY/plate nipple censor");
 		// "aus" gets only the nipple censor and keeps the plain plate hidden below.
-		regioncensor2.GetComponent<SpriteRenderer>().enabled = ((currentregion == "aus" || currentregion == "cn")? 1 : 0) != 0;
+		regioncensor2.GetComponent<SpriteRenderer>().enabled = currentregion == "aus" || currentregion == "cn";
 		regioncensor2 = GameObject.Find("GUY/plate");
 		// The uncensored plate shows only when neither censor region applies.
-		regioncensor2.GetComponent<SpriteRenderer>().enabled = ((currentregion == "jpn" || currentregion == "aus" || currentregion == "cn")? 0 : 1) != 0;
+		regioncensor2.GetComponent<SpriteRenderer>().enabled = !(currentregion == "jpn" || currentregion == "aus" || currentregion == "cn");
 	}
 	public virtual void dressmc (String body)
 	{

@@ -17,12 +17,12 @@ public class scenarios_parents : MonoBehaviour {
 	public AudioClip fart4;
 
 	public void  Update (){
-		scenarios_reuse rf= GetComponent<scenarios_reuse>();
+		scenarios_reuse sr= GetComponent<scenarios_reuse>();
 		// levelphaser is consumed once per frame and then nulled, so each requested phase runs a
 		// single time.
-		if(rf.levelphaser!=null){
-			level((string)(rf.levelphaser));
-			rf.levelphaser=null;
+		if(sr.levelphaser!=null){
+			level(sr.levelphaser);
+			sr.levelphaser=null;
 		}
 	}
 
@@ -45,7 +45,7 @@ public class scenarios_parents : MonoBehaviour {
 		scenarios_reuse sr= GetComponent<scenarios_reuse>();
 		// Slot 7 holds the dog glance counter. Its count starts at 99999 in phase "1", and the
 		// final tally is read as 99999 minus this value.
-		Hashtable gh= (Hashtable)(sr.getgoal(7));
+		Hashtable gh= sr.getgoal(7);
 		return sr.inter((int)(gh["count"]));
 	}
 
@@ -53,7 +53,7 @@ public class scenarios_parents : MonoBehaviour {
 		// The dog count has to be read before cleargoals wipes slot 7. Reversing these two steps
 		// would lose the running tally.
 		scenarios_reuse sr= GetComponent<scenarios_reuse>();
-		int rr= (int)(getdogcount());
+		int rr= getdogcount();
 		sr.cleargoals();
 		// Only slot 7 is rebuilt, with prog reset to 0. Every other goal is gone after this call.
 		sr.addgoal(7,new Hashtable{{"type","glance"},{"gaze","dog"},{"count",rr},{"prog",0}});

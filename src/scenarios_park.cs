@@ -54,9 +54,9 @@ public class scenarios_park : MonoBehaviour {
 				// The girl's art has two variants: the "jpn" region gets "plate breasts" and every
 				// other region gets "plate", so exactly one of the pair is shown.
 				thing = GameObject.Find("GIRL/plate");
-				(thing.GetComponent<SpriteRenderer>()).enabled = (reuse.currentregion == "jpn" ? 0 : 1) != 0;
+				thing.GetComponent<SpriteRenderer>().enabled = reuse.currentregion != "jpn";
 				thing = GameObject.Find("GIRL/plate breasts");
-				(thing.GetComponent<SpriteRenderer>()).enabled = (reuse.currentregion == "jpn" ? 1 : 0) != 0;
+				thing.GetComponent<SpriteRenderer>().enabled = reuse.currentregion == "jpn";
 				
 				follow.npc_botheyes("girl,antimc_10_1,antimc_10_1");
 				anims.gotoAndPlay(girl_mouth, "happy");
@@ -120,11 +120,11 @@ public class scenarios_park : MonoBehaviour {
 				// does not see inactive objects.
 				Bro.SetActive(true);
 				thing = GameObject.Find("BRO/mullet shadow");
-				(thing.GetComponent<SpriteRenderer>()).enabled = (reuse.currentregion == "aus" ? 1 : 0) != 0;
+				thing.GetComponent<SpriteRenderer>().enabled = reuse.currentregion == "aus";
 				thing = GameObject.Find("BRO/mullet back");
-				(thing.GetComponent<SpriteRenderer>()).enabled = (reuse.currentregion == "aus" ? 1 : 0) != 0;
+				thing.GetComponent<SpriteRenderer>().enabled = reuse.currentregion == "aus";
 				thing = GameObject.Find("BRO/mullet plate");
-				(thing.GetComponent<SpriteRenderer>()).enabled = (reuse.currentregion == "aus" ? 1 : 0) != 0;
+				thing.GetComponent<SpriteRenderer>().enabled = reuse.currentregion == "aus";
 				
 				follow.npc_botheyes("bro,girl_13_1,girl_13_1");
 				anims.gotoAndPlay(bro_mouth, "happy talk");
@@ -300,11 +300,11 @@ public class scenarios_park : MonoBehaviour {
 		// The mullet parts of the fight sprite follow the same "aus" rule as the standing bro in
 		// "3_timeout", so the look does not change mid-scene.
 		thing = GameObject.Find("BRO BASH/mullet shadow");
-		(thing.GetComponent<SpriteRenderer>()).enabled = (reuse.currentregion == "aus" ? 1 : 0) != 0;
+		thing.GetComponent<SpriteRenderer>().enabled = reuse.currentregion == "aus";
 		thing = GameObject.Find("BRO BASH/mullet back");
-		(thing.GetComponent<SpriteRenderer>()).enabled = (reuse.currentregion == "aus" ? 1 : 0) != 0;
+		thing.GetComponent<SpriteRenderer>().enabled = reuse.currentregion == "aus";
 		thing = GameObject.Find("BRO BASH/mullet plate");
-		(thing.GetComponent<SpriteRenderer>()).enabled = (reuse.currentregion == "aus" ? 1 : 0) != 0;
+		thing.GetComponent<SpriteRenderer>().enabled = reuse.currentregion == "aus";
 		
 		follow.npc_botheyes("bro bash,mcpenis_8_1,mcpenis_8_1");
 		thing = GameObject.Find("BRO BASH/mouth");
